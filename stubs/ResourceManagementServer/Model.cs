@@ -1,6 +1,8 @@
 // A stand-in for the resource-management server (see README): what it keeps in memory. The
 // classes are partial so that each group of operations adds what it keeps beside its own code.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace ResourceManagementServer
 {
@@ -11,6 +13,31 @@ namespace ResourceManagementServer
         public string Email;
         public bool IsAdmin;
         public bool IsActive;
+
+        /// <summary>
+        /// The limits UpdateUsersLimitations sets, null while none is set; CreateReservation enforces them.
+        /// </summary>
+        public int? MaxConcurrentReservations;
+
+        /// <summary>
+        /// In minutes.
+        /// </summary>
+        public int? MaxReservationDuration;
+    }
+
+    public partial class StandInGroup
+    {
+        public const string DomainAdminRole = "DomainAdmin";
+
+        public string Name;
+        public string Description;
+
+        /// <summary>
+        /// External, Regular or DomainAdmin.
+        /// </summary>
+        public string Role;
+
+        public readonly List<StandInUser> Users = new List<StandInUser>();
     }
 
     public partial class StandInDomain
@@ -18,5 +45,33 @@ namespace ResourceManagementServer
         public readonly Guid Id = Guid.NewGuid();
         public string Name;
         public string Description;
+        public string TopologiesFolder;
+        public bool IsArchived;
+
+        /// <summary>
+        /// The groups whose users may work in the domain, in the order they were added.
+        /// </summary>
+        public readonly List<StandInGroup> Groups = new List<StandInGroup>();
+
+        /// <summary>
+        /// Those of Groups that only view the domain.
+        /// </summary>
+        public readonly HashSet<StandInGroup> ViewOnlyGroups = new HashSet<StandInGroup>();
+
+        /// <summary>
+        /// Every user is in the Global domain; in the others, the users of its groups.
+        /// </summary>
+        public bool HasMember(StandInUser user)
+        {
+            return Name == ResourceManagementService.GlobalDomainName || Groups.Any(group => group.Users.Contains(user));
+        }
+
+        /// <summary>
+        /// A user in a DomainAdmin group of the domain is its admin.
+        /// </summary>
+        public bool IsAdministeredBy(StandInUser user)
+        {
+            return Groups.Any(group => group.Role == StandInGroup.DomainAdminRole && group.Users.Contains(user));
+        }
     }
 }

@@ -1,75 +1,162 @@
-// A stand-in for the resource-management server (see README): users operations, not served yet.
+// A stand-in for the resource-management server (see README): users, groups and domains. A user may
+// work in a domain through the groups the domain holds; the user tables show each user as seen from
+// the caller's logon domain.
 using System;
-using BRAVEBEX.Contracts.ResourceManagement.Service;
-using BRAVEBEX.TestShell.Server.ResourceManagement.Service.Domain.TopologyAggregate;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using ValraLor.Contracts.ResourceManagement;
 using ValraLor.ResourceManagement.Service.APIService;
-using ValraLor.ResourceManagement.Service.Domain.ResourceAggragate.Attributes;
-using ValraLor.ResourceManagement.Service.Domain.ResourceAggragate.Connections;
-using ValraLor.ResourceManagement.Service.Domain.ResourceAggragate.Routes;
 using ValraLor.ResourceManagement.Service.Domain.ResourceAggragate.Users;
 
 namespace ResourceManagementServer
 {
     public partial class ResourceManagementService
     {
+        private readonly List<StandInGroup> m_Groups = new List<StandInGroup>();
+
         public ApiCommandResult AddNewUser(string username, string password, string email, bool isActive, bool isAdmin)
         {
-            return NotServed("AddNewUser");
+            return Serve(() =>
+            {
+                if (FindUser(username) != null)
+                {
+                    throw Refuse(TestShellAPIErrorCode.UserNameExists, "User '{0}' already exists", username);
+                }
+                m_Users.Add(new StandInUser { Name = username, Password = password, Email = email, IsActive = isActive, IsAdmin = isAdmin });
+                return Ok();
+            });
         }
 
         public ApiCommandResult AddNewGroup(string groupName, string description, string groupRole)
         {
-            return NotServed("AddNewGroup");
+            return Serve(() =>
+            {
+                if (FindGroup(groupName) != null)
+                {
+                    throw Refuse(TestShellAPIErrorCode.GroupNameExists, "Group '{0}' already exists", groupName);
+                }
+                m_Groups.Add(new StandInGroup { Name = groupName, Description = description, Role = groupRole });
+                return Ok();
+            });
         }
 
         public ApiCommandResult AddUsersToGroup(string[] usernames, string groupName)
         {
-            return NotServed("AddUsersToGroup");
+            return Serve(() =>
+            {
+                var group = GroupNamed(groupName);
+                foreach (var user in UsersNamed(usernames).Where(user => !group.Users.Contains(user)))
+                {
+                    group.Users.Add(user);
+                }
+                return Ok();
+            });
         }
 
         public ApiCommandResult RemoveUsersFromGroup(string[] usernames, string groupName)
         {
-            return NotServed("RemoveUsersFromGroup");
+            return Serve(() =>
+            {
+                var group = GroupNamed(groupName);
+                foreach (var user in UsersNamed(usernames))
+                {
+                    group.Users.Remove(user);
+                }
+                return Ok();
+            });
         }
 
         public ApiCommandResult UpdateUser(string name, string email, bool isActive)
         {
-            return NotServed("UpdateUser");
+            return Serve(() =>
+            {
+                var user = UserNamed(name);
+                user.Email = email;
+                user.IsActive = isActive;
+                return Ok();
+            });
         }
 
+        /// <summary>
+        /// An empty new name keeps the name, an empty role (UpdateRoleOptions.Ignore) the role.
+        /// </summary>
         public ApiCommandResult UpdateGroup(string name, string newName, string description, string groupRole)
         {
-            return NotServed("UpdateGroup");
+            return Serve(() =>
+            {
+                var group = GroupNamed(name);
+                if (!string.IsNullOrEmpty(newName) && newName != name && FindGroup(newName) != null)
+                {
+                    throw Refuse(TestShellAPIErrorCode.GroupNameExists, "Group '{0}' already exists", newName);
+                }
+                group.Name = string.IsNullOrEmpty(newName) ? name : newName;
+                group.Description = description;
+                group.Role = string.IsNullOrEmpty(groupRole) ? group.Role : groupRole;
+                return Ok();
+            });
         }
 
         public ApiCommandResult UpdateUserGroups(string username, string[] groupsNames)
         {
-            return NotServed("UpdateUserGroups");
+            return Serve(() =>
+            {
+                var user = UserNamed(username);
+                var groups = GroupsNamed(groupsNames);
+                foreach (var group in m_Groups)
+                {
+                    group.Users.Remove(user);
+                    if (groups.Contains(group))
+                    {
+                        group.Users.Add(user);
+                    }
+                }
+                return Ok();
+            });
         }
 
         public ApiCommandResult DeleteUser(string userName)
         {
-            return NotServed("DeleteUser");
+            return Serve(() =>
+            {
+                var user = UserNamed(userName);
+                m_Users.Remove(user);
+                foreach (var group in m_Groups)
+                {
+                    group.Users.Remove(user);
+                }
+                return Ok();
+            });
         }
 
         public ApiCommandResult DeleteGroup(string groupName)
         {
-            return NotServed("DeleteGroup");
+            return Serve(() =>
+            {
+                var group = GroupNamed(groupName);
+                m_Groups.Remove(group);
+                foreach (var domain in m_Domains)
+                {
+                    domain.Groups.Remove(group);
+                    domain.ViewOnlyGroups.Remove(group);
+                }
+                return Ok();
+            });
         }
 
         public ApiCommandResult GetUserDetails(string username)
         {
-            return NotServed("GetUserDetails");
+            return Serve(() => Ok(UserDetails(UserNamed(username))));
         }
 
         public ApiCommandResult GetAllUsersDetails()
         {
-            return NotServed("GetAllUsersDetails");
+            return Ok(new UsersInfo { Users = m_Users.Select(UserDetails).ToArray() });
         }
 
         public ApiCommandResult GetGroupsDetails()
         {
-            return NotServed("GetGroupsDetails");
+            return Ok(new GroupsInfo { Groups = m_Groups.Select(GroupDetails).ToArray() });
         }
 
         public ApiCommandResult GenerateUtilizationReport(string resourceFamilyName, DateTime fromDate, DateTime toDate, string resourceFullName, string resourceModelName, bool includeChildResources, string groupBy, string utilizationReportType)
@@ -79,12 +166,24 @@ namespace ResourceManagementServer
 
         public ApiCommandResult DeleteDomain(string domainName)
         {
-            return NotServed("DeleteDomain");
+            return Serve(() =>
+            {
+                m_Domains.Remove(DomainNamed(domainName));
+                return Ok();
+            });
         }
 
         public ApiCommandResult AddNewDomain(string domainName, string description)
         {
-            return NotServed("AddNewDomain");
+            return Serve(() =>
+            {
+                if (FindDomain(domainName) != null)
+                {
+                    throw Refuse(TestShellAPIErrorCode.EntityWithTheSameNameAlreadyExists, "Domain '{0}' already exists", domainName);
+                }
+                m_Domains.Add(new StandInDomain { Name = domainName, Description = description });
+                return Ok();
+            });
         }
 
         public ApiCommandResult AddResourcesToDomain(string domainName, string[] resourcesNames, bool includeDecendants)
@@ -109,12 +208,37 @@ namespace ResourceManagementServer
 
         public ApiCommandResult UpdateDomainTopologiesFolder(string domainName, string topologiesFolder)
         {
-            return NotServed("UpdateDomainTopologiesFolder");
+            return Serve(() =>
+            {
+                DomainNamed(domainName).TopologiesFolder = topologiesFolder;
+                return Ok();
+            });
         }
 
+        /// <summary>
+        /// A group's role in the domain is its own role, or ViewOnly. The domain's topologies and
+        /// resources come with the operations that add them.
+        /// </summary>
         public ApiCommandResult GetDomainDetails(string domainName)
         {
-            return NotServed("GetDomainDetails");
+            return Serve(() =>
+            {
+                var domain = DomainNamed(domainName);
+                var groups = domain.Groups.Select(group => new DomainInfoGroup
+                {
+                    Name = group.Name,
+                    Description = group.Description,
+                    Role = domain.ViewOnlyGroups.Contains(group) ? "ViewOnly" : group.Role
+                });
+                return Ok(new DomainInfo
+                {
+                    Name = domain.Name,
+                    TopologiesFolder = domain.TopologiesFolder,
+                    Groups = groups.ToArray(),
+                    Topologies = new DomainInfoTopology[0],
+                    Resources = new DomainInfoResource[0]
+                });
+            });
         }
 
         public ApiCommandResult RemoveTopologiesFromDomain(string domainName, string[] topologyNames)
@@ -124,42 +248,238 @@ namespace ResourceManagementServer
 
         public ApiCommandResult SetGroupDomainPermissions(string domainName, string groupName, bool viewOnly)
         {
-            return NotServed("SetGroupDomainPermissions");
+            return Serve(() =>
+            {
+                var domain = DomainNamed(domainName);
+                var group = GroupNamed(groupName);
+                if (!domain.Groups.Contains(group))
+                {
+                    throw Refuse(TestShellAPIErrorCode.EntityNotFound, "Group '{0}' is not in domain '{1}'", groupName, domainName);
+                }
+                SetViewOnly(domain, group, viewOnly);
+                return Ok();
+            });
         }
 
+        /// <summary>
+        /// A group already in the domain takes the new permission.
+        /// </summary>
         public ApiCommandResult AddGroupsToDomain(string domainName, string[] groupNames, bool readOnly)
         {
-            return NotServed("AddGroupsToDomain");
+            return Serve(() =>
+            {
+                var domain = DomainNamed(domainName);
+                foreach (var group in GroupsNamed(groupNames))
+                {
+                    if (!domain.Groups.Contains(group))
+                    {
+                        domain.Groups.Add(group);
+                    }
+                    SetViewOnly(domain, group, readOnly);
+                }
+                return Ok();
+            });
         }
 
         public ApiCommandResult RemoveGroupsFromDomain(string domainName, string[] groupNames)
         {
-            return NotServed("RemoveGroupsFromDomain");
+            return Serve(() =>
+            {
+                var domain = DomainNamed(domainName);
+                foreach (var group in GroupsNamed(groupNames))
+                {
+                    domain.Groups.Remove(group);
+                    domain.ViewOnlyGroups.Remove(group);
+                }
+                return Ok();
+            });
         }
 
         public ApiCommandResult GetGroupDomains(string groupName)
         {
-            return NotServed("GetGroupDomains");
+            return Serve(() => Ok(GroupDetails(GroupNamed(groupName))));
         }
 
         public ApiCommandResult UpdateUserPassword(string username, string newPassword)
         {
-            return NotServed("UpdateUserPassword");
+            return Serve(() =>
+            {
+                UserNamed(username).Password = newPassword;
+                return Ok();
+            });
         }
 
+        /// <summary>
+        /// Nobody logs on to an archived domain until it is unarchived.
+        /// </summary>
         public ApiCommandResult ArchiveDomain(string domainName)
         {
-            return NotServed("ArchiveDomain");
+            return Serve(() =>
+            {
+                DomainNamed(domainName).IsArchived = true;
+                return Ok();
+            });
         }
 
         public ApiCommandResult UnarchiveDomain(string domainName)
         {
-            return NotServed("UnarchiveDomain");
+            return Serve(() =>
+            {
+                DomainNamed(domainName).IsArchived = false;
+                return Ok();
+            });
         }
 
+        /// <summary>
+        /// A limit left out keeps the user's current one; a limit that is not a whole number refuses
+        /// the whole request.
+        /// </summary>
         public ApiCommandResult UpdateUsersLimitations(UserUpdateRequest[] userUpdateRequests)
         {
-            return NotServed("UpdateUsersLimitations");
+            return Serve(() =>
+            {
+                var updates = userUpdateRequests.Select(request => new
+                {
+                    User = UserNamed(request.Username),
+                    MaxConcurrentReservations = Limit(request.MaxConcurrentReservations),
+                    MaxReservationDuration = Limit(request.MaxReservationDuration)
+                }).ToList();
+                foreach (var update in updates)
+                {
+                    update.User.MaxConcurrentReservations = update.MaxConcurrentReservations ?? update.User.MaxConcurrentReservations;
+                    update.User.MaxReservationDuration = update.MaxReservationDuration ?? update.User.MaxReservationDuration;
+                }
+                return Ok();
+            });
+        }
+
+        private UserInfo UserDetails(StandInUser user)
+        {
+            return new UserInfo
+            {
+                Name = user.Name,
+                Email = user.Email,
+                IsAdmin = user.IsAdmin,
+                IsActive = user.IsActive,
+                IsDomainAdmin = m_CallerDomain.IsAdministeredBy(user),
+                DomainName = m_CallerDomain.Name
+            };
+        }
+
+        private GroupInfo GroupDetails(StandInGroup group)
+        {
+            var domains = m_Domains.Where(domain => domain.Groups.Contains(group))
+                .Select(domain => new TestShellDomainInfo { Id = domain.Id.ToString(), Name = domain.Name, Description = domain.Description });
+            return new GroupInfo { Name = group.Name, Description = group.Description, GroupRole = group.Role, TestShellDomains = domains.ToArray() };
+        }
+
+        private static void SetViewOnly(StandInDomain domain, StandInGroup group, bool viewOnly)
+        {
+            if (viewOnly)
+            {
+                domain.ViewOnlyGroups.Add(group);
+            }
+            else
+            {
+                domain.ViewOnlyGroups.Remove(group);
+            }
+        }
+
+        private static int? Limit(string text)
+        {
+            int limit;
+            if (text == null)
+            {
+                return null;
+            }
+            if (!int.TryParse(text, NumberStyles.None, CultureInfo.InvariantCulture, out limit))
+            {
+                throw Refuse(TestShellAPIErrorCode.InvalidArgument, "The limit '{0}' is not a whole number", text);
+            }
+            return limit;
+        }
+
+        private StandInUser FindUser(string name)
+        {
+            return m_Users.FirstOrDefault(user => user.Name == name);
+        }
+
+        private StandInGroup FindGroup(string name)
+        {
+            return m_Groups.FirstOrDefault(group => group.Name == name);
+        }
+
+        private StandInUser UserNamed(string name)
+        {
+            var user = FindUser(name);
+            if (user == null)
+            {
+                throw Refuse(TestShellAPIErrorCode.UserDoesNotExist, "User '{0}' does not exist", name);
+            }
+            return user;
+        }
+
+        private StandInGroup GroupNamed(string name)
+        {
+            var group = FindGroup(name);
+            if (group == null)
+            {
+                throw Refuse(TestShellAPIErrorCode.GroupDoesNotExist, "Group '{0}' does not exist", name);
+            }
+            return group;
+        }
+
+        private StandInDomain DomainNamed(string name)
+        {
+            var domain = FindDomain(name);
+            if (domain == null)
+            {
+                throw Refuse(TestShellAPIErrorCode.DomainNotFound, "Domain '{0}' was not found", name);
+            }
+            return domain;
+        }
+
+        /// <summary>
+        /// All or none: the first unknown name refuses the call before anything changes.
+        /// </summary>
+        private StandInUser[] UsersNamed(string[] names)
+        {
+            return names.Select(UserNamed).ToArray();
+        }
+
+        private StandInGroup[] GroupsNamed(string[] names)
+        {
+            return names.Select(GroupNamed).ToArray();
+        }
+
+        /// <summary>
+        /// Runs a job that may throw a Refusal, and answers the refusal's Fail.
+        /// </summary>
+        private static ApiCommandResult Serve(Func<ApiCommandResult> job)
+        {
+            try
+            {
+                return job();
+            }
+            catch (Refusal refusal)
+            {
+                return refusal.Result;
+            }
+        }
+
+        private static Refusal Refuse(TestShellAPIErrorCode errorCode, string format, params object[] args)
+        {
+            return new Refusal(Fail(errorCode, format, args));
+        }
+
+        private sealed class Refusal : Exception
+        {
+            public Refusal(ApiCommandResult result)
+            {
+                Result = result;
+            }
+
+            public ApiCommandResult Result { get; private set; }
         }
     }
 }
