@@ -106,6 +106,14 @@ namespace ResourceManagementServer
             {
                 return Fail(TestShellAPIErrorCode.DomainNotFound, "Domain '{0}' was not found", domainName);
             }
+            if (domain.IsArchived)
+            {
+                return Fail(TestShellAPIErrorCode.InvalidArgument, "Domain '{0}' is archived", domain.Name);
+            }
+            if (!user.IsAdmin && !domain.HasMember(user))
+            {
+                return Fail(TestShellAPIErrorCode.InsufficientPermissions, "User '{0}' is in no group of domain '{1}'", user.Name, domain.Name);
+            }
 
             m_Caller = user;
             m_CallerDomain = domain;
