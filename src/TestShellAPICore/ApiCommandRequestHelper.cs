@@ -5,7 +5,7 @@ using ValraLor.ResourceManagement.Service.Domain.ResourceAggragate.Attributes;
 using ValraLor.ResourceManagement.Service.Domain.ResourceAggragate.Connections;
 using ValraLor.ResourceManagement.Service.Domain.ResourceAggragate.Routes;
 using ValraLor.ResourceManagement.Service.Domain.ResourceAggragate.Users;
-using QS.Contracts.ResourceManagement.Service;
+using BRAVEBEX.Contracts.ResourceManagement.Service;
 using BRAVEBEX.TestShell.Server.ResourceManagement.Plugins.ApiPlugin;
 using BRAVEBEX.TestShell.Server.ResourceManagement.Service.Domain.ServiceAggregate;
 using BRAVEBEX.TestShell.Server.ResourceManagement.Service.Domain.TopologyAggregate;

@@ -4,7 +4,6 @@ using BRAVEBEX.TestShell.Server.ResourceManagement.Service.Domain.TopologyAggreg
 using ValraLor.Contracts.ResourceManagement;
 using ValraLor.Infrastructure.Common.Authentication;
 using ValraLor.Infrastructure.Common.Helpers;
-using ValraLor.Infrastructure.Common.Serialization;
 using ValraLor.Infrastructure.Common.Services;
 using ValraLor.ResourceManagement.DataAccess.Helpers;
 using ValraLor.ResourceManagement.Service.APIService;
