@@ -38,8 +38,8 @@ namespace TestShellAPICore
         }
 
         /// <summary>
-        /// Each row needs seven columns in the order service name, family, model, full name,
-        /// address, layout X, layout Y; layout values stay strings and are not defaulted here.
+        /// Each row needs seven columns in the order family, model, name, address, folder full
+        /// path, parent resource full path, description; the values are passed on as they are.
         /// </summary>
         public static ResourceInfoDto[] ParseResourceCreationRequests(string[,] resourceCreationMatrix)
         {
@@ -52,14 +52,14 @@ namespace TestShellAPICore
 
             for (int i = 0; i < resourceCreationMatrix.GetLength(0); i++)
             {
-                var serviceName = resourceCreationMatrix[i, 0];
-                var family = resourceCreationMatrix[i, 1];
-                var model = resourceCreationMatrix[i, 2];
-                var fullname = resourceCreationMatrix[i, 3];
-                var address = resourceCreationMatrix[i, 4];
-                var layoutPathX = resourceCreationMatrix[i, 5];
-                var layoutPathY = resourceCreationMatrix[i, 6];
-                result.Add(new ResourceInfoDto(serviceName, family, model, fullname, address, layoutPathX, layoutPathY));
+                var family = resourceCreationMatrix[i, 0];
+                var model = resourceCreationMatrix[i, 1];
+                var name = resourceCreationMatrix[i, 2];
+                var address = resourceCreationMatrix[i, 3];
+                var folderFullPath = resourceCreationMatrix[i, 4];
+                var parentFullPath = resourceCreationMatrix[i, 5];
+                var description = resourceCreationMatrix[i, 6];
+                result.Add(new ResourceInfoDto(family, model, name, address, folderFullPath, parentFullPath, description));
             }
 
             return result.ToArray();
