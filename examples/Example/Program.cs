@@ -31,6 +31,24 @@ namespace Example
                 Console.WriteLine("Time zone: {0} ({1})", timeZones[i, 0], timeZones[i, 1]);
             }
 
+            // A folder, two resources with a port each, an attribute and a cable between the ports.
+            string[,] resource, attributes, resources;
+            api.CreateFolder("Example");
+            api.CreateResource("Switch", "Generic Switch", "Switch1", "10.0.0.1", "Example", null, "a switch", out resource, out attributes, out resultXml);
+            api.CreateResource("Port", "Generic Port", "Port1", "1", null, "Example/Switch1", "", out resource, out attributes, out resultXml);
+            api.CreateResource("Server", "Generic Server", "Server1", "10.0.0.2", "Example", null, "a server", out resource, out attributes, out resultXml);
+            api.CreateResource("Port", "Generic Port", "Nic1", "eth0", null, "Example/Server1", "", out resource, out attributes, out resultXml);
+            api.SetAttributeValue("Example/Switch1", "Vendor", "Acme");
+            api.UpdatePhysicalConnection("Example/Switch1/Port1", "Example/Server1/Nic1", false);
+
+            api.GetResourceList("Example", out resources, out resultXml);
+            for (var i = 1; i < resources.GetLength(0); i++)
+            {
+                Console.WriteLine("Resource: {0} at {1} ({2}/{3})", resources[i, 0], resources[i, 2], resources[i, 4], resources[i, 5]);
+            }
+            api.DeleteResources(new[] { "Example/Switch1", "Example/Server1" });
+            api.DeleteFolder("Example");
+
             api.Logoff();
             return 0;
         }
