@@ -451,35 +451,5 @@ namespace ResourceManagementServer
         {
             return names.Select(GroupNamed).ToArray();
         }
-
-        /// <summary>
-        /// Runs a job that may throw a Refusal, and answers the refusal's Fail.
-        /// </summary>
-        private static ApiCommandResult Serve(Func<ApiCommandResult> job)
-        {
-            try
-            {
-                return job();
-            }
-            catch (Refusal refusal)
-            {
-                return refusal.Result;
-            }
-        }
-
-        private static Refusal Refuse(TestShellAPIErrorCode errorCode, string format, params object[] args)
-        {
-            return new Refusal(Fail(errorCode, format, args));
-        }
-
-        private sealed class Refusal : Exception
-        {
-            public Refusal(ApiCommandResult result)
-            {
-                Result = result;
-            }
-
-            public ApiCommandResult Result { get; private set; }
-        }
     }
 }

@@ -148,5 +148,35 @@ namespace ResourceManagementServer
         {
             return Fail(TestShellAPIErrorCode.General, "The stand-in does not serve {0} yet", operation);
         }
+
+        /// <summary>
+        /// Runs an operation whose checks throw Refuse(...), and answers the refusal as a failure.
+        /// </summary>
+        private static ApiCommandResult Serve(Func<ApiCommandResult> job)
+        {
+            try
+            {
+                return job();
+            }
+            catch (Refusal refusal)
+            {
+                return refusal.Result;
+            }
+        }
+
+        private static Refusal Refuse(TestShellAPIErrorCode errorCode, string format, params object[] args)
+        {
+            return new Refusal(Fail(errorCode, format, args));
+        }
+
+        private sealed class Refusal : Exception
+        {
+            public Refusal(ApiCommandResult result)
+            {
+                Result = result;
+            }
+
+            public ApiCommandResult Result { get; private set; }
+        }
     }
 }
