@@ -59,6 +59,11 @@ namespace ResourceManagementServer
         public readonly HashSet<StandInGroup> ViewOnlyGroups = new HashSet<StandInGroup>();
 
         /// <summary>
+        /// The resources added to the domain, in the order they were added.
+        /// </summary>
+        public readonly List<StandInResource> Resources = new List<StandInResource>();
+
+        /// <summary>
         /// Every user is in the Global domain; in the others, the users of its groups.
         /// </summary>
         public bool HasMember(StandInUser user)

@@ -567,7 +567,7 @@ namespace ResourceManagementServer
         }
 
         /// <summary>
-        /// Removes the resource and its sub-resources with their connections and mappings.
+        /// Removes the resource and its sub-resources with their connections, mappings and domain places.
         /// </summary>
         private void RemoveResource(StandInResource resource)
         {
@@ -575,6 +575,7 @@ namespace ResourceManagementServer
             {
                 gone.Connections.ToList().ForEach(Disconnect);
                 m_Mappings.RemoveAll(mapping => mapping.Source == gone || mapping.Target == gone);
+                m_Domains.ForEach(domain => domain.Resources.Remove(gone));
             }
             (resource.Parent == null ? resource.Folder.Resources : resource.Parent.Children).Remove(resource);
         }

@@ -188,17 +188,43 @@ namespace ResourceManagementServer
 
         public ApiCommandResult AddResourcesToDomain(string domainName, string[] resourcesNames, bool includeDecendants)
         {
-            return NotServed("AddResourcesToDomain");
+            return Serve(() =>
+            {
+                var domain = DomainNamed(domainName);
+                var resources = DomainResourcesNamed(resourcesNames)
+                    .SelectMany(resource => includeDecendants ? resource.SelfAndDescendants() : new[] { resource });
+                AddToDomain(domain, resources);
+                return Ok();
+            });
         }
 
+        /// <summary>
+        /// The target domain gets every resource of the source domains that it lacks.
+        /// </summary>
         public ApiCommandResult CopyDomainsResources(string[] sourceDomains, string targetDomain)
         {
-            return NotServed("CopyDomainsResources");
+            return Serve(() =>
+            {
+                var sources = sourceDomains.Select(DomainNamed).ToArray();
+                AddToDomain(DomainNamed(targetDomain), sources.SelectMany(source => source.Resources).ToList());
+                return Ok();
+            });
         }
 
         public ApiCommandResult RemoveResourcesFromDomain(string domainName, string[] resourcesNames)
         {
-            return NotServed("RemoveResourcesFromDomain");
+            return Serve(() =>
+            {
+                var domain = DomainNamed(domainName);
+                var resources = DomainResourcesNamed(resourcesNames);
+                var outside = resources.FirstOrDefault(resource => !domain.Resources.Contains(resource));
+                if (outside != null)
+                {
+                    throw Refuse(TestShellAPIErrorCode.ResourceNotInDomain, "Resource '{0}' is not in domain '{1}'", outside.FullPath, domain.Name);
+                }
+                domain.Resources.RemoveAll(resources.Contains);
+                return Ok();
+            });
         }
 
         public ApiCommandResult AddTopologiesToDomain(string domainName, string[] topologyNames)
@@ -216,8 +242,8 @@ namespace ResourceManagementServer
         }
 
         /// <summary>
-        /// A group's role in the domain is its own role, or ViewOnly. The domain's topologies and
-        /// resources come with the operations that add them.
+        /// A group's role in the domain is its own role, or ViewOnly. The domain's topologies come
+        /// with the operations that add them.
         /// </summary>
         public ApiCommandResult GetDomainDetails(string domainName)
         {
@@ -236,7 +262,7 @@ namespace ResourceManagementServer
                     TopologiesFolder = domain.TopologiesFolder,
                     Groups = groups.ToArray(),
                     Topologies = new DomainInfoTopology[0],
-                    Resources = new DomainInfoResource[0]
+                    Resources = domain.Resources.Select(resource => new DomainInfoResource { Name = resource.Name, Path = resource.FullPath }).ToArray()
                 });
             });
         }
@@ -450,6 +476,22 @@ namespace ResourceManagementServer
         private StandInGroup[] GroupsNamed(string[] names)
         {
             return names.Select(GroupNamed).ToArray();
+        }
+
+        private StandInResource[] DomainResourcesNamed(string[] paths)
+        {
+            var resources = paths.Select(FindResource).ToArray();
+            var missing = Array.IndexOf(resources, null);
+            if (missing >= 0)
+            {
+                throw Refuse(TestShellAPIErrorCode.EntityNotFound, "Resource '{0}' was not found", paths[missing]);
+            }
+            return resources;
+        }
+
+        private static void AddToDomain(StandInDomain domain, IEnumerable<StandInResource> resources)
+        {
+            domain.Resources.AddRange(resources.Distinct().Where(resource => !domain.Resources.Contains(resource)).ToList());
         }
     }
 }

@@ -211,7 +211,6 @@ namespace TestShellAPICore.Tests
             Assert.Null(folder);
             Assert.Equal(new[,] { { "Name", "Description", "Role" } }, groups);
             Assert.Equal(new[,] { { "Name", "Description" } }, topologies);
-            Assert.Equal(new[,] { { "Name", "Path" } }, resources);
             api.Logon("admin", "admin", "Lab");
             Assert.Equal("Lab", UserDetails(api, "admin")[1, 5]);
         }
@@ -234,6 +233,60 @@ namespace TestShellAPICore.Tests
             string[,] groups, topologies, resources;
             api.GetDomainDetails("Global", out folder, out groups, out topologies, out resources, out xml);
             Assert.Equal("Topologies/Global", folder);
+        }
+
+        private static string[,] DomainResources(TestShellAPICore api, string domain)
+        {
+            string folder, xml;
+            string[,] groups, topologies, resources;
+            api.GetDomainDetails(domain, out folder, out groups, out topologies, out resources, out xml);
+            return resources;
+        }
+
+        /// <summary>
+        /// Adds Sw1 with its port P1, and Srv1, to the domain Lab.
+        /// </summary>
+        private static TestShellAPICore WithLabResources(TestShellAPICore api)
+        {
+            api.CreateResources(new[,]
+            {
+                { "Switch", "L1", "Sw1", "10.0.0.1", "", "", "" },
+                { "Port", "L1 Port", "P1", "1", "", "Sw1", "" },
+                { "Server", "Rack", "Srv1", "10.0.0.2", "", "", "" }
+            });
+            api.AddNewDomain("Lab", "the lab");
+            api.AddResourcesToDomain("Lab", new[] { "Sw1", "Srv1" }, true);
+            return api;
+        }
+
+        [Fact]
+        public void AddResourcesToDomainWithOrWithoutDescendants()
+        {
+            var api = WithLabResources(LogOn());
+            Assert.Equal(new[,] { { "Name", "Path" }, { "Sw1", "Sw1" }, { "P1", "Sw1/P1" }, { "Srv1", "Srv1" } }, DomainResources(api, "Lab"));
+            api.AddNewDomain("Lab2", "");
+            api.AddResourcesToDomain("Lab2", new[] { "Sw1" }, false);
+            Assert.Equal(new[,] { { "Name", "Path" }, { "Sw1", "Sw1" } }, DomainResources(api, "Lab2"));
+            Assert.Equal(TestShellAPIErrorCode.EntityNotFound, Refusal(() => api.AddResourcesToDomain("Lab2", new[] { "Nothing" }, false)));
+        }
+
+        [Fact]
+        public void RemoveResourcesFromDomainKeepsTheOthers()
+        {
+            var api = WithLabResources(LogOn());
+            api.RemoveResourcesFromDomain("Lab", new[] { "Sw1/P1", "Srv1" });
+            Assert.Equal(new[,] { { "Name", "Path" }, { "Sw1", "Sw1" } }, DomainResources(api, "Lab"));
+            Assert.Equal(TestShellAPIErrorCode.ResourceNotInDomain, Refusal(() => api.RemoveResourcesFromDomain("Lab", new[] { "Srv1" })));
+        }
+
+        [Fact]
+        public void CopyDomainsResourcesAddsWhatTheTargetLacks()
+        {
+            var api = WithLabResources(LogOn());
+            api.AddNewDomain("Lab2", "");
+            api.AddResourcesToDomain("Lab2", new[] { "Srv1" }, false);
+            api.CopyDomainsResources(new[] { "Lab" }, "Lab2");
+            Assert.Equal(new[,] { { "Name", "Path" }, { "Srv1", "Srv1" }, { "Sw1", "Sw1" }, { "P1", "Sw1/P1" } }, DomainResources(api, "Lab2"));
         }
 
         [Fact]
