@@ -46,6 +46,22 @@ namespace Example
             {
                 Console.WriteLine("Resource: {0} at {1} ({2}/{3})", resources[i, 0], resources[i, 2], resources[i, 4], resources[i, 5]);
             }
+            // Reserve them for 30 minutes, print the reservation's details and end it.
+            Guid reservationId;
+            string[,] conflicts;
+            api.CreateImmediateReservation("Example", args[2], 30, false, false, 0, null, null, null, null, out reservationId, out resultXml);
+            api.AddResourcesToReservation(reservationId, new[] { "Example/Switch1", "Example/Server1" }, TestShellAPICore.Shareability.NotShared, out conflicts, out resultXml);
+            api.GetReservationDetails(reservationId, out var name, out var description, out var start, out var end, out var status, out var provisioning,
+                out var reserved, out conflicts, out var topologies, out var topologyResources, out var topologyRoutes, out var topologySegments,
+                out var instructions, out var connectedRoutes, out var connectedSegments, out var routes, out var segments, out var permittedUsers,
+                out var domain, out var topologyAttributes, out var connectors, out var connectorAttributes, out var liveStatus, out var services,
+                out var serviceAttributes, out var apps, out resultXml);
+            Console.WriteLine("Reservation: {0} in {1}, {2} from {3} to {4}", name, domain, status, start, end);
+            for (var i = 1; i < reserved.GetLength(0); i++)
+            {
+                Console.WriteLine("Reserved: {0} (shared: {1})", reserved[i, 0], reserved[i, 3]);
+            }
+            api.EndReservation(reservationId, true);
             api.DeleteResources(new[] { "Example/Switch1", "Example/Server1" });
             api.DeleteFolder("Example");
 
