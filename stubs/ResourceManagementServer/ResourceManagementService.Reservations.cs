@@ -118,6 +118,10 @@ namespace ResourceManagementServer
                 var entries = Entries(reservation, resourcesFullPath);
                 foreach (var entry in entries)
                 {
+                    if (entry.Released)
+                    {
+                        throw Refuse(TestShellAPIErrorCode.EntityNotFound, "Resource '{0}' was released from reservation '{1}'", entry.Resource.FullPath, reservation.Name);
+                    }
                     var holder = m_Reservations.FirstOrDefault(other => other != reservation && other.Holding(entry.Resource)?.Locked == true);
                     if (holder != null)
                     {
