@@ -42,11 +42,6 @@ namespace ResourceManagementServer
             return NotServed("UpdateResourceDriver");
         }
 
-        public ApiCommandResult SetServiceDriver(string serviceName, string driverName)
-        {
-            return NotServed("SetServiceDriver");
-        }
-
         public ApiCommandResult BeginPowerOnResource(Guid reservationId, string resourceFullPath, string[] powerPortsFullPath)
         {
             return NotServed("BeginPowerOnResource");
@@ -155,11 +150,6 @@ namespace ResourceManagementServer
         public ApiCommandResult CancelSync(Guid syncCommnadId)
         {
             return NotServed("CancelSync");
-        }
-
-        public ApiCommandResult UpdateTopologyDriver(string topologyFullPath, string driverName)
-        {
-            return NotServed("UpdateTopologyDriver");
         }
 
         public ApiCommandResult GetTopologyCommands(Guid reservationId)

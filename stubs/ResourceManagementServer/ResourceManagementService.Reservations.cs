@@ -36,10 +36,16 @@ namespace ResourceManagementServer
         partial void FillReservationShortInfo(StandInReservation reservation, ReservationShortInfo info);
 
         /// <summary>
-        /// Where later groups fill the tables of GetReservationDetails that are theirs (topologies,
-        /// instructions, routes, connectors, services, apps), set to empty arrays before.
+        /// Where the topologies fill the tables of GetReservationDetails that are theirs (topologies,
+        /// instructions, services, apps), set to empty arrays before.
         /// </summary>
         partial void FillReservationDescription(StandInReservation reservation, ReservationDescriptionInfo description);
+
+        /// <summary>
+        /// Where the routes fill the route and connector tables of GetReservationDetails, set to
+        /// empty arrays before (a partial method has one body, so the topologies have the hook above).
+        /// </summary>
+        partial void FillReservationRouteTables(StandInReservation reservation, ReservationDescriptionInfo description);
 
         /// <summary>
         /// Where the routes remove the mappings of the reservation's routes, when it is ended or
@@ -331,6 +337,7 @@ namespace ResourceManagementServer
                 description.Connectors = new Connector[0];
                 description.Services = new ServiceInstance[0];
                 FillReservationDescription(reservation, description);
+                FillReservationRouteTables(reservation, description);
                 return Ok(new GetReservationDescriptionResponseInfo { ReservationDescription = description });
             });
         }

@@ -1,5 +1,8 @@
 // A stand-in for the resource-management server (see README): topologies operations, not served yet.
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using ValraLor.Contracts.ResourceManagement;
 using BRAVEBEX.Contracts.ResourceManagement.Service;
 using BRAVEBEX.TestShell.Server.ResourceManagement.Service.Domain.TopologyAggregate;
 using ValraLor.ResourceManagement.Service.APIService;
@@ -12,6 +15,32 @@ namespace ResourceManagementServer
 {
     public partial class ResourceManagementService
     {
+        private readonly List<StandInTopology> m_Topologies = new List<StandInTopology>();
+        private readonly List<StandInServiceModel> m_ServiceModels = new List<StandInServiceModel>();
+
+        /// <summary>
+        /// The topology at a full path (Folder/Sub/Topology); an unknown one is refused.
+        /// </summary>
+        private StandInTopology TopologyAt(string fullPath)
+        {
+            var topology = m_Topologies.FirstOrDefault(candidate => candidate.FullPath == fullPath);
+            if (topology == null)
+            {
+                throw Refuse(TestShellAPIErrorCode.EntityNotFound, "Topology '{0}' was not found", fullPath);
+            }
+            return topology;
+        }
+
+        public ApiCommandResult SetServiceDriver(string serviceName, string driverName)
+        {
+            return NotServed("SetServiceDriver");
+        }
+
+        public ApiCommandResult UpdateTopologyDriver(string topologyFullPath, string driverName)
+        {
+            return NotServed("UpdateTopologyDriver");
+        }
+
         public ApiCommandResult PrepareSandboxConnectivity(Guid reservationId)
         {
             return NotServed("PrepareSandboxConnectivity");
