@@ -144,6 +144,13 @@ namespace ResourceManagementServer
         public StandInResource Target;
         public string Type;
 
+        /// <summary>
+        /// Who mapped it from which machine and when, for the utilization report.
+        /// </summary>
+        public readonly DateTime Created = DateTime.Now;
+        public string User;
+        public string Machine;
+
         public bool Joins(StandInResource portA, StandInResource portB)
         {
             return (Source == portA && Target == portB) || (Source == portB && Target == portA);

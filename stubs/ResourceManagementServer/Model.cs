@@ -25,6 +25,18 @@ namespace ResourceManagementServer
         public int? MaxReservationDuration;
     }
 
+    /// <summary>
+    /// A time a resource was locked or mapped, kept for the utilization report.
+    /// </summary>
+    public partial class StandInUsage
+    {
+        public StandInResource Resource;
+        public string User;
+        public string Machine;
+        public DateTime From;
+        public DateTime Until;
+    }
+
     public partial class StandInGroup
     {
         public const string DomainAdminRole = "DomainAdmin";

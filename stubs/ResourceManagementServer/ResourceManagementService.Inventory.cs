@@ -147,7 +147,7 @@ namespace ResourceManagementServer
                 {
                     return Fail(TestShellAPIErrorCode.MappingError, "'{0}' and '{1}' are already mapped", sourcePort, destinationPort);
                 }
-                m_Mappings.Add(new StandInMapping { Source = ports[0], Target = ports[1], Type = mappingType });
+                m_Mappings.Add(new StandInMapping { Source = ports[0], Target = ports[1], Type = mappingType, User = m_Caller.Name, Machine = CallerMachine() });
                 return Ok();
             });
         }
@@ -156,7 +156,7 @@ namespace ResourceManagementServer
         {
             return WithResources(new[] { portA, portB }, ports =>
             {
-                if (m_Mappings.RemoveAll(mapping => mapping.Joins(ports[0], ports[1])) == 0)
+                if (RemoveMappings(mapping => mapping.Joins(ports[0], ports[1])) == 0)
                 {
                     return Fail(TestShellAPIErrorCode.MappingError, "'{0}' and '{1}' are not mapped", portA, portB);
                 }
@@ -488,6 +488,21 @@ namespace ResourceManagementServer
             return missing >= 0 ? NotFound("Resource", paths[missing]) : action(resources);
         }
 
+        /// <summary>
+        /// Removes the mappings that match, keeping the time each end was mapped for the utilization report.
+        /// </summary>
+        private int RemoveMappings(Predicate<StandInMapping> match)
+        {
+            foreach (var mapping in m_Mappings.FindAll(match))
+            {
+                foreach (var end in new[] { mapping.Source, mapping.Target })
+                {
+                    m_MappingHistory.Add(new StandInUsage { Resource = end, User = mapping.User, Machine = mapping.Machine, From = mapping.Created, Until = DateTime.Now });
+                }
+            }
+            return m_Mappings.RemoveAll(match);
+        }
+
         private static ApiCommandResult NotFound(string what, string path)
         {
             return Fail(TestShellAPIErrorCode.EntityNotFound, "{0} '{1}' was not found", what, path);
@@ -574,7 +589,7 @@ namespace ResourceManagementServer
             foreach (var gone in resource.SelfAndDescendants().ToList())
             {
                 gone.Connections.ToList().ForEach(Disconnect);
-                m_Mappings.RemoveAll(mapping => mapping.Source == gone || mapping.Target == gone);
+                RemoveMappings(mapping => mapping.Source == gone || mapping.Target == gone);
                 m_Domains.ForEach(domain => domain.Resources.Remove(gone));
             }
             (resource.Parent == null ? resource.Folder.Resources : resource.Parent.Children).Remove(resource);

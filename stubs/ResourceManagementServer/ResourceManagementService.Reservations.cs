@@ -155,7 +155,7 @@ namespace ResourceManagementServer
                 {
                     throw Refuse(TestShellAPIErrorCode.ResourceNotLocked, "Resource '{0}' is not locked in reservation '{1}'", unlocked.Resource.FullPath, reservation.Name);
                 }
-                entries.ForEach(entry => entry.LockedAt = null);
+                entries.ForEach(Unlock);
                 return Ok();
             });
         }
@@ -168,7 +168,7 @@ namespace ResourceManagementServer
             return ChangeEntries(reservationId.ToString(), resourcesFullName, (reservation, entry) =>
             {
                 entry.Released = true;
-                entry.LockedAt = null;
+                Unlock(entry);
             });
         }
 
@@ -255,7 +255,7 @@ namespace ResourceManagementServer
                 var reservation = ReservationWithId(reservationId);
                 CheckNotCompleted(reservation);
                 reservation.ActualEnd = DateTime.Now;
-                reservation.Resources.ForEach(entry => entry.LockedAt = null);
+                reservation.Resources.ForEach(Unlock);
                 if (unmap)
                 {
                     UnmapReservationRoutes(reservation);
@@ -695,6 +695,18 @@ namespace ResourceManagementServer
         /// <summary>
         /// The address of the machine the current call comes from.
         /// </summary>
+        /// <summary>
+        /// Unlocks the entry, keeping the time it was locked for the utilization report.
+        /// </summary>
+        private void Unlock(StandInReservedResource entry)
+        {
+            if (entry.Locked)
+            {
+                m_LockHistory.Add(new StandInUsage { Resource = entry.Resource, User = entry.LockedBy, Machine = entry.LockMachine, From = entry.LockedAt.Value, Until = DateTime.Now });
+                entry.LockedAt = null;
+            }
+        }
+
         private static string CallerMachine()
         {
             var endpoint = OperationContext.Current.IncomingMessageProperties[RemoteEndpointMessageProperty.Name] as RemoteEndpointMessageProperty;

@@ -14,6 +14,8 @@ namespace ResourceManagementServer
     public partial class ResourceManagementService
     {
         private readonly List<StandInGroup> m_Groups = new List<StandInGroup>();
+        private readonly List<StandInUsage> m_LockHistory = new List<StandInUsage>();
+        private readonly List<StandInUsage> m_MappingHistory = new List<StandInUsage>();
 
         public ApiCommandResult AddNewUser(string username, string password, string email, bool isActive, bool isAdmin)
         {
@@ -159,9 +161,31 @@ namespace ResourceManagementServer
             return Ok(new GroupsInfo { Groups = m_Groups.Select(GroupDetails).ToArray() });
         }
 
+        /// <summary>
+        /// Sums, within the date range, the times the matching resources were locked (Lock) or mapped
+        /// (Mapping), by resource full path, user or machine.
+        /// </summary>
         public ApiCommandResult GenerateUtilizationReport(string resourceFamilyName, DateTime fromDate, DateTime toDate, string resourceFullName, string resourceModelName, bool includeChildResources, string groupBy, string utilizationReportType)
         {
-            return NotServed("GenerateUtilizationReport");
+            return Serve(() =>
+            {
+                if (toDate <= fromDate)
+                {
+                    throw Refuse(TestShellAPIErrorCode.InvalidArgument, "The report's end date must come after its start date");
+                }
+                var named = string.IsNullOrEmpty(resourceFullName) ? null : DomainResourcesNamed(new[] { resourceFullName })[0];
+                var usages = UsagesOf(utilizationReportType).Where(usage =>
+                    (string.IsNullOrEmpty(resourceFamilyName) || usage.Resource.Model.Family.Name == resourceFamilyName)
+                    && (string.IsNullOrEmpty(resourceModelName) || usage.Resource.Model.Name == resourceModelName)
+                    && (named == null || usage.Resource == named || (includeChildResources && usage.Resource.Ancestors().Contains(named))));
+                var rangeMinutes = (toDate - fromDate).TotalMinutes;
+                var rows = usages.GroupBy(usage => GroupKeyOf(usage, groupBy)).Select(group =>
+                {
+                    var minutes = group.Sum(usage => Math.Max(0, ((usage.Until < toDate ? usage.Until : toDate) - (usage.From > fromDate ? usage.From : fromDate)).TotalMinutes));
+                    return new UtilizationReportRowInfo { Name = group.Key, UtilizationMinutes = minutes, UtilizationPercentage = 100 * minutes / rangeMinutes };
+                });
+                return Ok(new UtilizationReportInfo { GroupBy = groupBy, ReportType = utilizationReportType, Rows = rows.Where(row => row.UtilizationMinutes > 0).ToArray() });
+            });
         }
 
         public ApiCommandResult DeleteDomain(string domainName)
@@ -476,6 +500,41 @@ namespace ResourceManagementServer
         private StandInGroup[] GroupsNamed(string[] names)
         {
             return names.Select(GroupNamed).ToArray();
+        }
+
+        /// <summary>
+        /// The locks or mappings that ended, and those that still hold until now.
+        /// </summary>
+        private IEnumerable<StandInUsage> UsagesOf(string utilizationReportType)
+        {
+            var now = DateTime.Now;
+            switch (utilizationReportType)
+            {
+                case "Lock":
+                    return m_LockHistory.Concat(m_Reservations.SelectMany(reservation => reservation.Resources
+                        .Where(entry => entry.Locked && entry.LockedAt < reservation.EffectiveEnd)
+                        .Select(entry => new StandInUsage { Resource = entry.Resource, User = entry.LockedBy, Machine = entry.LockMachine, From = entry.LockedAt.Value, Until = reservation.EffectiveEnd < now ? reservation.EffectiveEnd : now })));
+                case "Mapping":
+                    return m_MappingHistory.Concat(m_Mappings.SelectMany(mapping => new[] { mapping.Source, mapping.Target }
+                        .Select(end => new StandInUsage { Resource = end, User = mapping.User, Machine = mapping.Machine, From = mapping.Created, Until = now })));
+                default:
+                    throw Refuse(TestShellAPIErrorCode.InvalidArgument, "The report type must be Lock or Mapping, not '{0}'", utilizationReportType);
+            }
+        }
+
+        private static string GroupKeyOf(StandInUsage usage, string groupBy)
+        {
+            switch (groupBy)
+            {
+                case "Resource":
+                    return usage.Resource.FullPath;
+                case "User":
+                    return usage.User;
+                case "Machine":
+                    return usage.Machine;
+                default:
+                    throw Refuse(TestShellAPIErrorCode.InvalidArgument, "A report is grouped by Resource, User or Machine, not '{0}'", groupBy);
+            }
         }
 
         private StandInResource[] DomainResourcesNamed(string[] paths)

@@ -290,6 +290,28 @@ namespace TestShellAPICore.Tests
         }
 
         [Fact]
+        public void GenerateUtilizationReportSumsLockAndMappingTimes()
+        {
+            var api = WithLabResources(LogOn());
+            api.CreateResource("Port", "L1 Port", "P2", "2", "", "Sw1", "", out _, out _, out _);
+            Guid id;
+            string[,] conflicts;
+            string xml;
+            api.CreateImmediateReservation("R", "admin", 10, false, false, 0, null, null, null, null, out id, out xml);
+            api.AddResourcesToReservation(id, new[] { "Sw1", "Srv1" }, Shareability.NotShared, out conflicts, out xml);
+            api.LockResources(id, new[] { "Sw1" });
+            api.MapPorts("Sw1/P1", "Sw1/P2", MappingType.Bidirectional);
+            var from = DateTime.Now.AddHours(-1);
+            api.GenerateUtilizationReport("", from, from.AddHours(2), "", "", false, "User", "Lock", out xml);
+            Assert.Contains("<Name>admin</Name>", xml);
+            api.GenerateUtilizationReport("Port", from, from.AddHours(2), "Sw1", "", true, "Resource", "Mapping", out xml);
+            Assert.Contains("<Name>Sw1/P1</Name>", xml);
+            Assert.Contains("<Name>Sw1/P2</Name>", xml);
+            api.GenerateUtilizationReport("Server", from, from.AddHours(2), "", "", false, "Resource", "Lock", out xml);
+            Assert.DoesNotContain("<Name>", xml);
+        }
+
+        [Fact]
         public void AddGroupsToDomainWithOrWithoutViewOnly()
         {
             var api = LogOnWithBobInLab();
