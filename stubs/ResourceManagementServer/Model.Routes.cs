@@ -36,17 +36,47 @@ namespace ResourceManagementServer
         /// </summary>
         public List<StandInResource[]> Segments = new List<StandInResource[]>();
 
+        /// <summary>
+        /// The attribute values set through the route; SetRouteAttributes sets them on its resources too.
+        /// </summary>
         public Dictionary<string, string> Attributes = new Dictionary<string, string>();
 
         /// <summary>
-        /// A copy that shares nothing mutable with this route, for saving and reserving topologies.
+        /// A copy that shares nothing mutable with this route, for saving and reserving topologies;
+        /// it is not connected, since the mappings stay with this route.
         /// </summary>
         public StandInRoute Copy()
         {
             var copy = (StandInRoute)MemberwiseClone();
             copy.Segments = Segments.Select(segment => (StandInResource[])segment.Clone()).ToList();
             copy.Attributes = new Dictionary<string, string>(Attributes);
+            copy.Connected = false;
             return copy;
+        }
+
+        /// <summary>
+        /// The resources along the route in order: its source, then the far end of each segment.
+        /// </summary>
+        public IEnumerable<StandInResource> Path()
+        {
+            return new[] { Source }.Concat(Segments.Select(segment => segment[1]));
+        }
+
+        /// <summary>
+        /// The segments from one port of a resource to another port of the same root resource (a
+        /// switch): the L1 mappings that connecting the route makes.
+        /// </summary>
+        public IEnumerable<StandInResource[]> Passes()
+        {
+            return Segments.Where(segment => segment[0].Root == segment[1].Root);
+        }
+
+        /// <summary>
+        /// Whether the route has these two endpoints, in either order.
+        /// </summary>
+        public bool Joins(StandInResource endA, StandInResource endB)
+        {
+            return (Source == endA && Target == endB) || (Source == endB && Target == endA);
         }
 
         public RouteInfo Info()
@@ -89,6 +119,14 @@ namespace ResourceManagementServer
             var copy = (StandInConnector)MemberwiseClone();
             copy.Attributes = new Dictionary<string, string>(Attributes);
             return copy;
+        }
+
+        /// <summary>
+        /// Whether the connector links these two items, in either order.
+        /// </summary>
+        public bool Joins(string endA, string endB)
+        {
+            return (Source == endA && Target == endB) || (Source == endB && Target == endA);
         }
 
         public Connector Info()
