@@ -348,7 +348,7 @@ namespace ResourceManagementServer
         private void Map(StandInRoute route)
         {
             route.Connected = true;
-            m_Mappings.AddRange(route.Passes().Select(pass => new StandInMapping { Source = pass[0], Target = pass[1], Type = route.Type }));
+            m_Mappings.AddRange(route.Passes().Select(pass => new StandInMapping { Source = pass[0], Target = pass[1], Type = route.Type, User = m_Caller.Name, Machine = CallerMachine() }));
         }
 
         private void Unmap(StandInRoute route)
@@ -356,7 +356,7 @@ namespace ResourceManagementServer
             if (route.Connected)
             {
                 route.Connected = false;
-                m_Mappings.RemoveAll(mapping => route.Passes().Any(pass => mapping.Joins(pass[0], pass[1])));
+                RemoveMappings(mapping => route.Passes().Any(pass => mapping.Joins(pass[0], pass[1])));
             }
         }
 
