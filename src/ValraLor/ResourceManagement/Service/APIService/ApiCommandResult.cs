@@ -74,6 +74,7 @@ namespace ValraLor.ResourceManagement.Service.APIService
     [XmlInclude(typeof(CommandNamesListInfo)), KnownType(typeof(CommandNamesListInfo))]
     [XmlInclude(typeof(ServicesListInfo)), KnownType(typeof(ServicesListInfo))]
     [XmlInclude(typeof(AddAppToReservationResponseInfo)), KnownType(typeof(AddAppToReservationResponseInfo))]
+    [XmlInclude(typeof(ReservationAppsDetailsInfo)), KnownType(typeof(ReservationAppsDetailsInfo))]
     public class ResponseInfo
     {
     }

@@ -408,4 +408,17 @@ namespace ValraLor.ResourceManagement.Service.APIService
     {
         public string ReservedAppName { get; set; }
     }
+
+    /// <summary>
+    /// The apps of a reservation that GetAppsDetailsInReservation or EditAppsInReservation names,
+    /// with the edit requests the reservation was sent.
+    /// </summary>
+    [Serializable]
+    [XmlType(Namespace = ApiCommandResult.XmlNamespace)]
+    public class ReservationAppsDetailsInfo : ResponseInfo
+    {
+        public ReservationAppResource[] Apps { get; set; }
+
+        public string[] EditRequests { get; set; }
+    }
 }
