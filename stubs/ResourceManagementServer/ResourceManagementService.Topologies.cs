@@ -454,7 +454,8 @@ namespace ResourceManagementServer
         }
 
         /// <summary>
-        /// Topologies are listed by full path; their resources, attributes and routes name them by name.
+        /// Topologies are listed by full path; their resources, attributes and routes name them by
+        /// name. A resource's availability is that of its row in the reservation's resources.
         /// </summary>
         partial void FillReservationDescription(StandInReservation reservation, ReservationDescriptionInfo description)
         {
@@ -469,7 +470,7 @@ namespace ResourceManagementServer
                 Alias = entry.Resource.Name,
                 FolderFullPath = entry.Resource.Folder.FullPath,
                 FullAddress = entry.Resource.FullAddress,
-                Availability = reservation.Conflicts.Any(conflict => conflict.Resource == entry.Resource) ? "Not Available" : "Available",
+                Availability = description.Resources.First(row => row.Name == entry.Resource.FullPath).Availability,
                 ResourceFamilyName = entry.Resource.Model.Family.Name,
                 ResourceModelName = entry.Resource.Model.Name,
                 Shared = entry.Shared,
