@@ -75,6 +75,7 @@ namespace ValraLor.ResourceManagement.Service.APIService
     [XmlInclude(typeof(ServicesListInfo)), KnownType(typeof(ServicesListInfo))]
     [XmlInclude(typeof(AddAppToReservationResponseInfo)), KnownType(typeof(AddAppToReservationResponseInfo))]
     [XmlInclude(typeof(UtilizationReportInfo)), KnownType(typeof(UtilizationReportInfo))]
+    [XmlInclude(typeof(ReservationAppsDetailsInfo)), KnownType(typeof(ReservationAppsDetailsInfo))]
     public class ResponseInfo
     {
     }
