@@ -454,7 +454,7 @@ namespace ResourceManagementServer
         }
 
         /// <summary>
-        /// Topologies are listed by full path; their resources, attributes and routes name them by
+        /// Topologies are listed by full path; their resources and attributes name them by
         /// name. A resource's availability is that of its row in the reservation's resources.
         /// </summary>
         partial void FillReservationDescription(StandInReservation reservation, ReservationDescriptionInfo description)
@@ -486,8 +486,6 @@ namespace ResourceManagementServer
                 AttributeValue = new[] { attribute.Value },
                 Usage = AttributeUsage.Set
             })).ToArray();
-            description.TopologiesRouteInfo = reservation.Routes.Where(route => route.Topology != null).GroupBy(route => route.Topology)
-                .Select(routes => new TopologyRoutesInfo { TopologyName = routes.Key, Routes = routes.Select(route => route.Info()).ToArray() }).ToArray();
             description.Services = reservation.Services.Select(Instance).ToArray();
             description.Apps = reservation.Apps.Select(app => new ReservationAppResource { Name = app.Name, LogicalResource = Logical(app) }).ToArray();
         }
