@@ -75,6 +75,8 @@ namespace ResourceManagementServer
         /// </summary>
         public readonly List<StandInResource> Resources = new List<StandInResource>();
 
+        public readonly List<StandInTopology> Topologies = new List<StandInTopology>();
+
         /// <summary>
         /// Every user is in the Global domain; in the others, the users of its groups.
         /// </summary>

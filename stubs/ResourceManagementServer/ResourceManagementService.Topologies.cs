@@ -161,7 +161,9 @@ namespace ResourceManagementServer
         {
             return Serve(() =>
             {
-                m_Topologies.Remove(TopologyAt(topologyFullName));
+                var topology = TopologyAt(topologyFullName);
+                m_Topologies.Remove(topology);
+                m_Domains.ForEach(domain => domain.Topologies.Remove(topology));
                 return Ok();
             });
         }

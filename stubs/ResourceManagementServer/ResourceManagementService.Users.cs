@@ -253,7 +253,13 @@ namespace ResourceManagementServer
 
         public ApiCommandResult AddTopologiesToDomain(string domainName, string[] topologyNames)
         {
-            return NotServed("AddTopologiesToDomain");
+            return Serve(() =>
+            {
+                var domain = DomainNamed(domainName);
+                var topologies = topologyNames.Select(TopologyAt).ToList();
+                domain.Topologies.AddRange(topologies.Distinct().Where(topology => !domain.Topologies.Contains(topology)).ToList());
+                return Ok();
+            });
         }
 
         public ApiCommandResult UpdateDomainTopologiesFolder(string domainName, string topologiesFolder)
@@ -266,8 +272,7 @@ namespace ResourceManagementServer
         }
 
         /// <summary>
-        /// A group's role in the domain is its own role, or ViewOnly. The domain's topologies come
-        /// with the operations that add them.
+        /// A group's role in the domain is its own role, or ViewOnly.
         /// </summary>
         public ApiCommandResult GetDomainDetails(string domainName)
         {
@@ -285,7 +290,7 @@ namespace ResourceManagementServer
                     Name = domain.Name,
                     TopologiesFolder = domain.TopologiesFolder,
                     Groups = groups.ToArray(),
-                    Topologies = new DomainInfoTopology[0],
+                    Topologies = domain.Topologies.Select(topology => new DomainInfoTopology { Name = topology.FullPath, Description = string.Empty }).ToArray(),
                     Resources = domain.Resources.Select(resource => new DomainInfoResource { Name = resource.Name, Path = resource.FullPath }).ToArray()
                 });
             });
@@ -293,7 +298,18 @@ namespace ResourceManagementServer
 
         public ApiCommandResult RemoveTopologiesFromDomain(string domainName, string[] topologyNames)
         {
-            return NotServed("RemoveTopologiesFromDomain");
+            return Serve(() =>
+            {
+                var domain = DomainNamed(domainName);
+                var topologies = topologyNames.Select(TopologyAt).ToList();
+                var outside = topologies.FirstOrDefault(topology => !domain.Topologies.Contains(topology));
+                if (outside != null)
+                {
+                    throw Refuse(TestShellAPIErrorCode.EntityNotFound, "Topology '{0}' is not in domain '{1}'", outside.FullPath, domain.Name);
+                }
+                domain.Topologies.RemoveAll(topologies.Contains);
+                return Ok();
+            });
         }
 
         public ApiCommandResult SetGroupDomainPermissions(string domainName, string groupName, bool viewOnly)

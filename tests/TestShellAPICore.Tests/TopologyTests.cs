@@ -34,6 +34,22 @@ namespace TestShellAPICore.Tests
         }
 
         [Fact]
+        public void SaveReservationAsTopologyKeepsRoutesNotConnectedOnlyWhenAsked()
+        {
+            Guid source;
+            var api = Lab(out source);
+            api.CreateResource("Port", "NIC", "Nic", "eth0", "", "Lab/Srv1", "", out _, out _, out _);
+            api.UpdatePhysicalConnection("Lab/Srv1/Nic", "Lab/Sw1/P1", false);
+            string[,] routes;
+            string xml;
+            api.AddRoutesToReservation(source, new[] { "Lab/Srv1/Nic" }, new[] { "Lab/Sw1/P1" }, MappingType.Bidirectional, 2, "r", false, out routes, out xml);
+            api.SaveReservationAsTopology(source.ToString(), "", "Connected", false, out xml);
+            api.SaveReservationAsTopology(source.ToString(), "", "All", true, out xml);
+            Assert.Equal(1, TopologyDetails(api, "Connected").Empty[3].GetLength(0));
+            Assert.Equal(new[] { "1", "Lab/Srv1/Nic", "Lab/Sw1/P1" }, Row(TopologyDetails(api, "All").Empty[3], 1).Take(3));
+        }
+
+        [Fact]
         public void GetTopologyDetailsShowsTheParentOfATopologySavedFromOne()
         {
             Guid source;

@@ -290,6 +290,25 @@ namespace TestShellAPICore.Tests
         }
 
         [Fact]
+        public void AddTopologiesToDomainAndRemoveThemShowInTheDetails()
+        {
+            var api = LogOn();
+            Guid id;
+            string xml, folder;
+            string[,] groups, topologies, resources;
+            api.CreateImmediateReservation("R", "admin", 10, false, false, 0, null, null, null, null, out id, out xml);
+            api.SaveReservationAsTopology(id.ToString(), "", "T1", false, out xml);
+            api.SaveReservationAsTopology(id.ToString(), "", "T2", false, out xml);
+            api.AddNewDomain("Lab", "the lab");
+            api.AddTopologiesToDomain("Lab", new[] { "T1", "T2" });
+            api.RemoveTopologiesFromDomain("Lab", new[] { "T1" });
+            api.GetDomainDetails("Lab", out folder, out groups, out topologies, out resources, out xml);
+            Assert.Equal(new[,] { { "Name", "Description" }, { "T2", "" } }, topologies);
+            Assert.Equal(TestShellAPIErrorCode.EntityNotFound, Refusal(() => api.RemoveTopologiesFromDomain("Lab", new[] { "T1" })));
+            Assert.Equal(TestShellAPIErrorCode.EntityNotFound, Refusal(() => api.AddTopologiesToDomain("Lab", new[] { "T3" })));
+        }
+
+        [Fact]
         public void GenerateUtilizationReportSumsLockAndMappingTimes()
         {
             var api = WithLabResources(LogOn());
