@@ -56,12 +56,13 @@ namespace ResourceManagementServer
         public StandInReservation Reservation;
 
         /// <summary>
-        /// Resource (power and console jobs and driver resets too); later Service, App and the reservation's own.
+        /// Resource (power and console jobs and driver resets too), Service, Topology or Environment.
         /// </summary>
         public string TargetType;
 
         /// <summary>
-        /// The full path of a resource target.
+        /// The full path of a resource target, a service's alias, the reserved topologies' full
+        /// paths or the reservation's name.
         /// </summary>
         public string Target;
 

@@ -1,8 +1,10 @@
 // A stand-in for the resource-management server (see README): drivers, commands, power, console and
 // device sync. Drivers are text files of command lines (Model.Commands.cs). Every run is kept as one
 // StandInExecution by KeepExecution and waits for its End, which EndExecution serves for every kind;
-// RunCommand is the one place a command of a driver runs on a target. Service, App, topology and
-// environment runs are not served yet: they are to reuse KeepExecution, RunCommand and CommandInfos.
+// RunCommand is the one place a command of a driver runs on a target. A service runs its model's
+// driver; topology commands are those of the drivers of the reservation's reserved topologies, run on
+// each; environment commands are the reservation's own: its first topology driver's, run on it; an
+// app has no driver.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,6 +19,10 @@ namespace ResourceManagementServer
     public partial class ResourceManagementService
     {
         private const string ResourceTarget = "Resource";
+        private const string ServiceTarget = "Service";
+        private const string AppTarget = "App";
+        private const string TopologyTarget = "Topology";
+        private const string EnvironmentTarget = "Environment";
 
         /// <summary>
         /// The header that carries the id SaveSynchronizationCancelId gave a sync, as the library's
@@ -91,7 +97,7 @@ namespace ResourceManagementServer
 
         /// <summary>
         /// The names of the commands of the reservation that wait for their End (begun or enqueued,
-        /// not cancelled), of the target type asked (Resource...) or of any.
+        /// not cancelled), of the target type asked (Resource, Service, Topology or Environment) or of any.
         /// </summary>
         public ApiCommandResult GetStoppingCommandsInReservation(Guid reservationId, string commandType = null)
         {
@@ -134,7 +140,9 @@ namespace ResourceManagementServer
         }
 
         /// <summary>
-        /// Inputs are matched to the command's parameters by name. Each target type has its case.
+        /// Inputs are matched to the command's parameters by name. Each target type has its case: a
+        /// service runs its model's driver; an app is refused, as the stand-in's apps have no driver
+        /// (nothing gives one a driver).
         /// </summary>
         public ApiCommandResult BeginExecuteCommandNew(Guid reservationId, string targetName, string targetType, string commandName, InputNameValue[] commandInputs, bool printOutput)
         {
@@ -145,9 +153,11 @@ namespace ResourceManagementServer
                 {
                     case ResourceTarget:
                         return BeginResourceCommand(reservationId, targetName, commandName, new string[0], inputs, printOutput);
-                    case "Service":
-                    case "App":
-                        throw Refuse(TestShellAPIErrorCode.General, "The stand-in does not run commands on {0} targets yet", targetType);
+                    case ServiceTarget:
+                        return BeginServiceCommand(reservationId, targetName, commandName, new string[0], inputs, printOutput);
+                    case AppTarget:
+                        throw Refuse(TestShellAPIErrorCode.ResourceNotAssociatedWithDriver, "App '{0}' has no driver: the stand-in gives apps none",
+                            AppNamed(ReservationWithId(reservationId), targetName).Name);
                     default:
                         throw Refuse(TestShellAPIErrorCode.InvalidArgument, "Target type '{0}' is none of Resource, Service and App", targetType);
                 }
@@ -562,69 +572,187 @@ namespace ResourceManagementServer
             });
         }
 
+        /// <summary>
+        /// The commands of the driver of the service model of that name.
+        /// </summary>
         public ApiCommandResult GetServiceCommands(string serviceName)
         {
-            return NotServed("GetServiceCommands");
+            return Serve(() => Ok(new ResourceCommandListInfo { Commands = CommandInfos(DriverOf(ServiceModelNamed(serviceName)), null).ToArray() }));
         }
 
+        /// <summary>
+        /// The commands of the drivers of the reservation's reserved topologies (each driver once).
+        /// </summary>
         public ApiCommandResult GetTopologyCommands(Guid reservationId)
         {
-            return NotServed("GetTopologyCommands");
+            return Serve(() =>
+            {
+                var drivers = TopologiesWithDriver(ReservationWithId(reservationId)).Select(topology => topology.Driver).Distinct();
+                return Ok(new TopologyCommandListInfo
+                {
+                    Commands = drivers.SelectMany(driver => CommandInfos(DriverNamed(driver), null)).Select(command => new TopologyCommandInfo
+                    {
+                        Name = command.Name,
+                        Description = command.Description,
+                        Parameters = command.Parameters.Select(parameter => new TopologyCommandParameter
+                            { Name = parameter.Name, Description = parameter.Description, Type = parameter.Type, DefaultValue = parameter.DefaultValue, EnumValues = parameter.EnumValues }).ToArray()
+                    }).ToArray()
+                });
+            });
         }
 
+        /// <summary>
+        /// The reservation's own commands: those of the driver of its first reserved topology with a
+        /// driver, which environment runs use (EnvironmentDriver).
+        /// </summary>
         public ApiCommandResult GetEnvironmentCommands(Guid reservationId)
         {
-            return NotServed("GetEnvironmentCommands");
+            return Serve(() =>
+            {
+                var driver = DriverNamed(EnvironmentDriver(ReservationWithId(reservationId)));
+                return Ok(new EnvironmentCommandListInfo
+                {
+                    Commands = CommandInfos(driver, null).Select(command => new EnvironmentCommandInfo
+                    {
+                        Name = command.Name,
+                        DisplayName = command.DisplayName,
+                        Description = command.Description,
+                        Parameters = command.Parameters.Select(parameter => new EnvironmentCommandParameter
+                        {
+                            Name = parameter.Name, DisplayName = parameter.Name, Description = parameter.Description,
+                            Type = parameter.Type, DefaultValue = parameter.DefaultValue, EnumValues = parameter.EnumValues
+                        }).ToArray()
+                    }).ToArray()
+                });
+            });
         }
 
         public ApiCommandResult BeginExecuteTopologyCommand(Guid reservationId, string commandName, string[] parameterValues, bool? printOutput)
         {
-            return NotServed("BeginExecuteTopologyCommand");
+            return BeginTopologyCommand(reservationId, commandName, parameterValues, printOutput);
         }
 
         public ApiCommandResult EndExecuteTopologyCommand(Guid executionId)
         {
-            return NotServed("EndExecuteTopologyCommand");
+            return EndExecution(executionId);
         }
 
         public ApiCommandResult CancelTopologyCommand(Guid executionId)
         {
-            return NotServed("CancelTopologyCommand");
+            return CancelExecution(executionId);
         }
 
         public ApiCommandResult EnqueueTopologyCommand(Guid reservationId, string commandName, string[] parameterValues, bool? printOutput)
         {
-            return NotServed("EnqueueTopologyCommand");
+            return BeginTopologyCommand(reservationId, commandName, parameterValues, printOutput);
         }
 
         public ApiCommandResult BeginExecuteServiceCommand(Guid reservationId, string serviceAlias, string commandName, string[] parameterValues, bool? printOutput)
         {
-            return NotServed("BeginExecuteServiceCommand");
+            return Serve(() => BeginServiceCommand(reservationId, serviceAlias, commandName, parameterValues ?? new string[0], null, printOutput == true));
         }
 
         public ApiCommandResult EndExecuteServiceCommand(Guid executionId)
         {
-            return NotServed("EndExecuteServiceCommand");
+            return EndExecution(executionId);
         }
 
         public ApiCommandResult EnqueueServiceCommand(Guid reservationId, string serviceAlias, string commandName, string[] parameterValues, bool? printOutput)
         {
-            return NotServed("EnqueueServiceCommand");
+            return Serve(() => BeginServiceCommand(reservationId, serviceAlias, commandName, parameterValues ?? new string[0], null, printOutput == true));
         }
 
         public ApiCommandResult EnqueueEnvironmentCommand(Guid reservationId, string commandName, InputNameValue[] commandInputs, bool printOutput)
         {
-            return NotServed("EnqueueEnvironmentCommand");
+            return BeginEnvironmentCommand(reservationId, commandName, commandInputs, printOutput);
         }
 
         public ApiCommandResult BeginExecuteEnvironmentCommand(Guid reservationId, string commandName, InputNameValue[] commandInputs, bool printOutput)
         {
-            return NotServed("BeginExecuteEnvironmentCommand");
+            return BeginEnvironmentCommand(reservationId, commandName, commandInputs, printOutput);
         }
 
         public ApiCommandResult EndExecuteEnvironmentCommand(Guid executionId)
         {
-            return NotServed("EndExecuteEnvironmentCommand");
+            return EndExecution(executionId);
+        }
+
+        /// <summary>
+        /// Keeps a run of the command on each reserved topology with a driver, with its driver: one
+        /// result per topology (a topology whose driver lacks the command fails, as any unknown command).
+        /// </summary>
+        private ApiCommandResult BeginTopologyCommand(Guid reservationId, string commandName, string[] values, bool? printOutput)
+        {
+            return Serve(() =>
+            {
+                var reservation = ReservationWithId(reservationId);
+                CheckNotCompleted(reservation);
+                var topologies = TopologiesWithDriver(reservation).Select(topology => new { topology.Driver, topology.FullPath }).ToList();
+                return KeepExecution(reservation, TopologyTarget, string.Join(", ", topologies.Select(topology => topology.FullPath)), commandName, printOutput == true,
+                    () => topologies.Select(topology => RunCommand(topology.Driver, topology.FullPath, commandName, values ?? new string[0])).ToArray());
+            });
+        }
+
+        /// <summary>
+        /// Keeps a run of the command on the reservation itself (its name is the target), with the
+        /// reservation's driver (EnvironmentDriver) and the inputs by name.
+        /// </summary>
+        private ApiCommandResult BeginEnvironmentCommand(Guid reservationId, string commandName, InputNameValue[] inputs, bool printOutput)
+        {
+            return Serve(() =>
+            {
+                var reservation = ReservationWithId(reservationId);
+                CheckNotCompleted(reservation);
+                var driver = EnvironmentDriver(reservation);
+                return KeepExecution(reservation, EnvironmentTarget, reservation.Name, commandName, printOutput,
+                    () => new[] { RunCommand(driver, reservation.Name, commandName, new string[0], inputs ?? new InputNameValue[0]) });
+            });
+        }
+
+        /// <summary>
+        /// Keeps a run of a command of the driver of the service's model on the service (its alias is the target).
+        /// </summary>
+        private ApiCommandResult BeginServiceCommand(Guid reservationId, string serviceAlias, string commandName, string[] values, InputNameValue[] inputs, bool printOutput)
+        {
+            var reservation = ReservationWithId(reservationId);
+            CheckNotCompleted(reservation);
+            var service = ServiceAliased(reservation, serviceAlias);
+            var driver = DriverOf(service.Model).Name;
+            return KeepExecution(reservation, ServiceTarget, service.Alias, commandName, printOutput,
+                () => new[] { RunCommand(driver, service.Alias, commandName, values, inputs) });
+        }
+
+        /// <summary>
+        /// The reservation's reserved topologies that have a driver, in the order reserved; a
+        /// reservation without one is refused.
+        /// </summary>
+        private List<StandInTopology> TopologiesWithDriver(StandInReservation reservation)
+        {
+            var topologies = reservation.Topologies.Where(topology => topology.Driver != null).ToList();
+            topologies.ForEach(topology => DriverNamed(topology.Driver));
+            return topologies.Count > 0 ? topologies
+                : throw Refuse(TestShellAPIErrorCode.DriverNotFound, "Reservation '{0}' has no reserved topology with a driver", reservation.Name);
+        }
+
+        /// <summary>
+        /// The reservation's own driver, for its environment commands: that of its first reserved
+        /// topology with a driver (a reservation has no driver of its own in the stand-in).
+        /// </summary>
+        private string EnvironmentDriver(StandInReservation reservation)
+        {
+            return TopologiesWithDriver(reservation)[0].Driver;
+        }
+
+        private StandInServiceModel ServiceModelNamed(string name)
+        {
+            return m_ServiceModels.FirstOrDefault(model => model.Name == name)
+                ?? throw Refuse(TestShellAPIErrorCode.EntityNotFound, "Service '{0}' was not found", name);
+        }
+
+        private StandInDriver DriverOf(StandInServiceModel model)
+        {
+            return model.Driver != null ? DriverNamed(model.Driver)
+                : throw Refuse(TestShellAPIErrorCode.DriverNotFound, "Service '{0}' has no driver", model.Name);
         }
     }
 }
