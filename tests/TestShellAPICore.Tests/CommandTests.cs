@@ -164,7 +164,6 @@ namespace TestShellAPICore.Tests
             var inputs = new[,] { { "mode", "access" }, { "vlan", "20" } };
             Assert.Equal("Configure on Lab/R1: vlan=20, mode=access", Run((out Guid id, out string xml) =>
                 api.EnqueueCommand(m_Reservation, "R1", "Resource", "Configure", inputs, false, out id, out xml), api.EndExecuteCommandNew));
-            Assert.Equal(General, Refusal(() => api.EnqueueCommand(m_Reservation, "Web", "Service", "Deploy", null, false, out _, out _)).ErrorCode);
         }
 
         [Fact]
@@ -181,6 +180,92 @@ namespace TestShellAPICore.Tests
             var api = Lab();
             var error = Refusal(() => api.BeginExecuteCommandNew(m_Reservation, "Lab/R1", "Resource", "Configure", new[,] { { "vlan" } }, true, out _, out _));
             Assert.Equal("The command inputs matrix must have 2 columns (Input Name, Input Value)", error.Message);
+        }
+
+        [Fact]
+        public void TargetTypedCommandsRunOnAServiceWithItsModelsDriverAndRefuseAnApp()
+        {
+            var api = Sandbox();
+            Assert.Equal("Configure on W1: vlan=, mode=access", Run((out Guid id, out string xml) =>
+                api.BeginExecuteCommandNew(m_Reservation, "W1", "Service", "Configure", new[,] { { "mode", "access" } }, false, out id, out xml), api.EndExecuteCommandNew));
+            Assert.Equal(ResourceNotAssociatedWithDriver, Refusal(() => api.EnqueueCommand(m_Reservation, "web", "App", "Deploy", null, false, out _, out _)).ErrorCode);
+        }
+
+        [Fact]
+        public void GetServiceCommandsListsTheCommandsOfTheModelsDriver()
+        {
+            var api = Sandbox();
+            string[,] commands, parameters;
+            string xml;
+            api.GetServiceCommands("Web", out commands, out parameters, out xml);
+            Assert.Equal(new[] { "Configure", "Reboot" }, Column(commands, 1));
+            Assert.Equal(EntityNotFound, Refusal(() => api.GetServiceCommands("Db", out commands, out parameters, out xml)).ErrorCode);
+        }
+
+        [Fact]
+        public void ServiceCommandsRunOnTheServiceAtTheirEnd()
+        {
+            var api = Sandbox();
+            Assert.Equal("Configure on W1: vlan=4, mode=", Run((out Guid id, out string xml) =>
+                api.BeginExecuteServiceCommand(m_Reservation, "W1", "Configure", false, new[] { "4" }, out id, out xml), api.EndExecuteServiceCommand));
+            Assert.Equal("Reboot on W1", Run((out Guid id, out string xml) =>
+                api.EnqueueServiceComand(m_Reservation, "W1", "Reboot", false, null, out id, out xml), api.EndExecuteServiceCommand));
+        }
+
+        [Fact]
+        public void GetTopologyCommandsListsTheCommandsOfTheReservedTopologiesDrivers()
+        {
+            var api = Sandbox();
+            string[,] commands, parameters;
+            string xml;
+            api.GetTopologyCommands(m_Reservation, out commands, out parameters, out xml);
+            Assert.Equal(new[] { "Deploy", "Teardown" }, Column(commands, 1));
+            Assert.Equal("Command of driver 'Setup'", commands[1, 2]);
+            Assert.Equal(new[] { "1", "size" }, new[] { parameters[1, 0], parameters[1, 1] });
+            api.UpdateTopologyDriver("Lab/Net", "");
+            Assert.Equal(DriverNotFound, Refusal(() => api.GetTopologyCommands(m_Reservation, out commands, out parameters, out xml)).ErrorCode);
+        }
+
+        [Fact]
+        public void BeginExecuteTopologyCommandRunsOnTheReservedTopologyAtItsEnd()
+        {
+            var api = Sandbox();
+            Assert.Equal("Deploy on Lab/Net: size=3", Run((out Guid id, out string xml) =>
+                api.BeginExecuteTopologyCommand(m_Reservation, "Deploy", false, new[] { "3" }, out id, out xml), api.EndExecuteTopologyCommand));
+        }
+
+        [Fact]
+        public void EnqueueTopologyCommandWaitsUntilCancelTopologyCommand()
+        {
+            var api = Sandbox();
+            Guid id;
+            string xml, output;
+            api.EnqueueTopologyCommand(m_Reservation, "Teardown", false, null, out id, out xml);
+            Assert.Equal(new[] { "Teardown" }, Stopping(api, "Topology"));
+            api.CancelTopologyCommand(id);
+            api.EndExecuteTopologyCommand(id, out output, out xml);
+            Assert.Equal("Command 'Teardown' on 'Lab/Net' was cancelled", output);
+        }
+
+        [Fact]
+        public void GetEnvironmentCommandsListsTheReservationsOwnCommands()
+        {
+            var api = Sandbox();
+            string[,] commands, parameters;
+            string xml;
+            api.GetEnvironmentCommands(m_Reservation, out commands, out parameters, out xml);
+            Assert.Equal(new[] { "Deploy", "Teardown" }, Column(commands, 2));
+            Assert.Equal(new[] { "size", "size" }, new[] { parameters[1, 1], parameters[1, 2] });
+        }
+
+        [Fact]
+        public void EnvironmentCommandsRunOnTheReservationWithTheirInputs()
+        {
+            var api = Sandbox();
+            Assert.Equal("Deploy on Run: size=5", Run((out Guid id, out string xml) =>
+                api.BeginExecuteEnvironmentCommand(m_Reservation, "Deploy", new[,] { { "size", "5" } }, false, out id, out xml), api.EndExecuteEnvironmentCommand));
+            Assert.Equal("Teardown on Run", Run((out Guid id, out string xml) =>
+                api.EnqueueEnvironmentCommand(m_Reservation, "Teardown", null, false, out id, out xml), api.EndExecuteEnvironmentCommand));
         }
 
         [Fact]
@@ -316,6 +401,24 @@ namespace TestShellAPICore.Tests
             string[,] conflicts;
             api.CreateImmediateReservation("Run", "admin", 60, false, false, 0, null, null, null, null, out m_Reservation, out resultXml);
             api.AddResourcesToReservation(m_Reservation, new[] { "Lab/R1" }, Shareability.NotShared, out conflicts, out resultXml);
+            return api;
+        }
+
+        /// <summary>
+        /// Lab, and: R1's reservation saved as topology Lab/Net with driver Setup (Deploy size; Teardown)
+        /// and reserved in it again; service model Web (driver Router) added as W1; app web.
+        /// </summary>
+        private TestShellAPICore Sandbox()
+        {
+            var api = Lab();
+            Upload(api, "Setup", "Deploy size\nTeardown");
+            string xml;
+            api.SaveReservationAsTopology(m_Reservation.ToString(), "Lab", "Net", false, out xml);
+            api.UpdateTopologyDriver("Lab/Net", "Setup");
+            api.AddTopologyToReservation(m_Reservation, "Lab/Net", null, null, null, out _, out xml);
+            api.SetServiceDriver("Web", "Router");
+            api.AddServiceToReservation(m_Reservation, "Web", "W1", null);
+            api.AddAppToReservation(m_Reservation.ToString(), "web", 0, 0, out _, out xml);
             return api;
         }
 
