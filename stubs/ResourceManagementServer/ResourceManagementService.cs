@@ -144,11 +144,6 @@ namespace ResourceManagementServer
             return new ApiCommandResult { Success = false, ErrorCode = (int)errorCode, Error = string.Format(format, args) };
         }
 
-        private static ApiCommandResult NotServed(string operation)
-        {
-            return Fail(TestShellAPIErrorCode.General, "The stand-in does not serve {0} yet", operation);
-        }
-
         /// <summary>
         /// Runs an operation whose checks throw Refuse(...), and answers the refusal as a failure.
         /// </summary>

@@ -37,8 +37,8 @@ namespace TestShellAPICore.Tests
             api.UpdateResourceDriver("Lab/Pdu1", "Router");
             Assert.Equal(new[] { "Configure", "Reboot" }, Column(Commands(api, "Lab/Pdu1")[0], 1));
             api.UpdateResourceDriver("Lab/Pdu1", "");
-            Assert.Equal(ResourceNotAssociatedWithDriver, Refusal(() => Commands(api, "Lab/Pdu1")).ErrorCode);
-            Assert.Equal(DriverNotFound, Refusal(() => api.UpdateResourceDriver("Lab/Pdu1", "Nothing")).ErrorCode);
+            Assert.Equal(ResourceNotAssociatedWithDriver, Thrown(() => Commands(api, "Lab/Pdu1")).ErrorCode);
+            Assert.Equal(DriverNotFound, Thrown(() => api.UpdateResourceDriver("Lab/Pdu1", "Nothing")).ErrorCode);
         }
 
         [Fact]
@@ -46,7 +46,7 @@ namespace TestShellAPICore.Tests
         {
             var api = Lab();
             Upload(api, "Setup", "Prepare size", true);
-            Assert.Equal(DriverNotFound, Refusal(() => api.UpdateResourceDriver("Lab/R1", "Setup")).ErrorCode);
+            Assert.Equal(DriverNotFound, Thrown(() => api.UpdateResourceDriver("Lab/R1", "Setup")).ErrorCode);
         }
 
         [Fact]
@@ -65,7 +65,7 @@ namespace TestShellAPICore.Tests
         {
             var api = Lab();
             Assert.Equal("Configure on Lab/R1: vlan=10, mode=trunk", Run(Command(api, "Configure", new[] { "10", "trunk" }), api.EndExecuteCommand));
-            Assert.Equal(ReservationRequired, Refusal(() => Command(api, "Status", new[] { "1" }, "Lab/Pdu1")(out _, out _)).ErrorCode);
+            Assert.Equal(ReservationRequired, Thrown(() => Command(api, "Status", new[] { "1" }, "Lab/Pdu1")(out _, out _)).ErrorCode);
         }
 
         [Fact]
@@ -111,7 +111,7 @@ namespace TestShellAPICore.Tests
             api.CancelCommand(id);
             api.EndExecuteCommand(id, out output, out resultXml);
             Assert.Equal("Command 'Configure' on 'Lab/R1' was cancelled", output);
-            Assert.Equal(EntityNotFound, Refusal(() => api.CancelCommand(id)).ErrorCode);
+            Assert.Equal(EntityNotFound, Thrown(() => api.CancelCommand(id)).ErrorCode);
         }
 
         [Fact]
@@ -135,14 +135,14 @@ namespace TestShellAPICore.Tests
             var api = Lab();
             Assert.Equal("Status on Lab/Pdu1/O1: outlet=3" + Gap + "Status on Lab/Pdu2/O1: outlet=3", Run(Connected(api, "Status", "PDU"), api.EndExecuteResourceConnectedCommand));
             Assert.Equal("Cycle on Lab/Pdu2/O1: outlet=3", Run(Connected(api, "Cycle", "PDU", "Lab/Pdu2/O1"), api.EndExecuteResourceConnectedCommand));
-            Assert.Equal(ConnectionNotFound, Refusal(() => Connected(api, "Cycle", "Virtualization")(out _, out _)).ErrorCode);
+            Assert.Equal(ConnectionNotFound, Thrown(() => Connected(api, "Cycle", "Virtualization")(out _, out _)).ErrorCode);
         }
 
         [Fact]
         public void AFailedRunIsADriverErrorWithTheFormattedMessage()
         {
             var api = Lab();
-            var error = Refusal(() => Run(Command(api, "Explode", null), api.EndExecuteCommand));
+            var error = Thrown(() => Run(Command(api, "Explode", null), api.EndExecuteCommand));
             Assert.Equal(DriverError, error.ErrorCode);
             Assert.Equal("Command execution failed with 'CommandNotFound' error." + Environment.NewLine + "Driver 'Router' has no command 'Explode'", error.Message);
         }
@@ -151,7 +151,7 @@ namespace TestShellAPICore.Tests
         public void FailedRunsOfAListAreOneDriverErrorThatListsThem()
         {
             var api = Lab();
-            var error = Refusal(() => Run(Connected(api, "Explode", "PDU"), api.EndExecuteResourceConnectedCommand));
+            var error = Thrown(() => Run(Connected(api, "Explode", "PDU"), api.EndExecuteResourceConnectedCommand));
             Assert.Equal(DriverError, error.ErrorCode);
             var failure = Environment.NewLine + "CommandNotFound: Driver 'Pdu' has no command 'Explode'";
             Assert.Equal("Command execution failed with the following errors:" + failure + failure, error.Message);
@@ -178,7 +178,7 @@ namespace TestShellAPICore.Tests
         public void CommandInputsNeedTwoColumns()
         {
             var api = Lab();
-            var error = Refusal(() => api.BeginExecuteCommandNew(m_Reservation, "Lab/R1", "Resource", "Configure", new[,] { { "vlan" } }, true, out _, out _));
+            var error = Thrown(() => api.BeginExecuteCommandNew(m_Reservation, "Lab/R1", "Resource", "Configure", new[,] { { "vlan" } }, true, out _, out _));
             Assert.Equal("The command inputs matrix must have 2 columns (Input Name, Input Value)", error.Message);
         }
 
@@ -188,7 +188,7 @@ namespace TestShellAPICore.Tests
             var api = Sandbox();
             Assert.Equal("Configure on W1: vlan=, mode=access", Run((out Guid id, out string xml) =>
                 api.BeginExecuteCommandNew(m_Reservation, "W1", "Service", "Configure", new[,] { { "mode", "access" } }, false, out id, out xml), api.EndExecuteCommandNew));
-            Assert.Equal(ResourceNotAssociatedWithDriver, Refusal(() => api.EnqueueCommand(m_Reservation, "web", "App", "Deploy", null, false, out _, out _)).ErrorCode);
+            Assert.Equal(ResourceNotAssociatedWithDriver, Thrown(() => api.EnqueueCommand(m_Reservation, "web", "App", "Deploy", null, false, out _, out _)).ErrorCode);
         }
 
         [Fact]
@@ -199,7 +199,7 @@ namespace TestShellAPICore.Tests
             string xml;
             api.GetServiceCommands("Web", out commands, out parameters, out xml);
             Assert.Equal(new[] { "Configure", "Reboot" }, Column(commands, 1));
-            Assert.Equal(EntityNotFound, Refusal(() => api.GetServiceCommands("Db", out commands, out parameters, out xml)).ErrorCode);
+            Assert.Equal(EntityNotFound, Thrown(() => api.GetServiceCommands("Db", out commands, out parameters, out xml)).ErrorCode);
         }
 
         [Fact]
@@ -223,7 +223,7 @@ namespace TestShellAPICore.Tests
             Assert.Equal("Command of driver 'Setup'", commands[1, 2]);
             Assert.Equal(new[] { "1", "size" }, new[] { parameters[1, 0], parameters[1, 1] });
             api.UpdateTopologyDriver("Lab/Net", "");
-            Assert.Equal(DriverNotFound, Refusal(() => api.GetTopologyCommands(m_Reservation, out commands, out parameters, out xml)).ErrorCode);
+            Assert.Equal(DriverNotFound, Thrown(() => api.GetTopologyCommands(m_Reservation, out commands, out parameters, out xml)).ErrorCode);
         }
 
         [Fact]
@@ -274,7 +274,7 @@ namespace TestShellAPICore.Tests
             var api = Lab();
             Assert.Equal("Lab/R1/P1: power off -> on" + Gap + "Lab/R1/P2: power off -> on", PowerOn(api, R1Ports));
             Assert.Equal("Lab/R1/P1: power stays on", PowerOn(api, "Lab/R1/P1"));
-            Assert.Equal(InvalidArgument, Refusal(() => PowerOn(api, "Lab/Pdu1/O1")).ErrorCode);
+            Assert.Equal(InvalidArgument, Thrown(() => PowerOn(api, "Lab/Pdu1/O1")).ErrorCode);
         }
 
         [Fact]
@@ -344,7 +344,7 @@ namespace TestShellAPICore.Tests
         {
             var api = Lab();
             Assert.Equal("The device holds no settings of Lab/R1", Sync(api, "Lab/R1", false));
-            Assert.Equal(EntityNotFound, Refusal(() => Sync(api, "Lab/R9", false)).ErrorCode);
+            Assert.Equal(EntityNotFound, Thrown(() => Sync(api, "Lab/R9", false)).ErrorCode);
         }
 
         [Fact]
@@ -364,7 +364,7 @@ namespace TestShellAPICore.Tests
         {
             var api = Lab();
             var syncId = Guid.NewGuid();
-            Assert.Equal(EntityNotFound, Refusal(() => api.CancelSynchronization(syncId)).ErrorCode);
+            Assert.Equal(EntityNotFound, Thrown(() => api.CancelSynchronization(syncId)).ErrorCode);
             api.SaveSynchronizationCancelId(syncId);
             Sync(api, "Lab/R1", true);
             api.CancelSynchronization(syncId);
@@ -513,7 +513,7 @@ namespace TestShellAPICore.Tests
             return value;
         }
 
-        private static TestShellAPIException Refusal(Action call)
+        private static TestShellAPIException Thrown(Action call)
         {
             return Assert.Throws<TestShellAPIException>(call);
         }

@@ -431,25 +431,5 @@ namespace TestShellAPICore.Tests
                 out resources, out reservations, out usageSummary, out resultXml);
             return Column(resources, "FullPath");
         }
-
-        private static TestShellAPIErrorCode Refusal(Action call)
-        {
-            return Assert.Throws<TestShellAPIException>(call).ErrorCode;
-        }
-
-        private static string Cell(string[,] table, int row, string column)
-        {
-            return table[row, Array.IndexOf(Row(table, 0), column)];
-        }
-
-        private static string[] Row(string[,] table, int row)
-        {
-            return Enumerable.Range(0, table.GetLength(1)).Select(column => table[row, column]).ToArray();
-        }
-
-        private static string[] Column(string[,] table, string column)
-        {
-            return Enumerable.Range(1, table.GetLength(0) - 1).Select(row => Cell(table, row, column)).ToArray();
-        }
     }
 }

@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using ResourceManagementServer;
+using ValraLor.Contracts.ResourceManagement;
 using Xunit;
 
 // The library keeps its endpoint and time zone per process, so tests run one at a time.
@@ -42,6 +44,29 @@ namespace TestShellAPICore.Tests
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             return port;
+        }
+
+        protected static TestShellAPIErrorCode Refusal(Action call)
+        {
+            return Assert.Throws<TestShellAPIException>(call).ErrorCode;
+        }
+
+        protected static string[] Row(string[,] table, int row)
+        {
+            return Enumerable.Range(0, table.GetLength(1)).Select(column => table[row, column]).ToArray();
+        }
+
+        /// <summary>
+        /// The cell of a table whose row 0 holds the column titles.
+        /// </summary>
+        protected static string Cell(string[,] table, int row, string column)
+        {
+            return table[row, Array.IndexOf(Row(table, 0), column)];
+        }
+
+        protected static string[] Column(string[,] table, string column)
+        {
+            return Enumerable.Range(1, table.GetLength(0) - 1).Select(row => Cell(table, row, column)).ToArray();
         }
 
         public void Dispose()

@@ -489,21 +489,5 @@ namespace TestShellAPICore.Tests
                 out d.Services, out d.ServiceAttributes, out d.Apps, out xml);
             return d;
         }
-
-        private static TestShellAPIErrorCode Refusal(Action call)
-        {
-            return Assert.Throws<TestShellAPIException>(call).ErrorCode;
-        }
-
-        private static string[] Row(string[,] table, int row)
-        {
-            return Enumerable.Range(0, table.GetLength(1)).Select(column => table[row, column]).ToArray();
-        }
-
-        private static string[] Column(string[,] table, string column)
-        {
-            var index = Array.IndexOf(Row(table, 0), column);
-            return Enumerable.Range(1, table.GetLength(0) - 1).Select(row => table[row, index]).ToArray();
-        }
     }
 }

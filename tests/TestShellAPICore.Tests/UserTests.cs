@@ -30,11 +30,6 @@ namespace TestShellAPICore.Tests
             return groups;
         }
 
-        private static TestShellAPIErrorCode Refusal(Action call)
-        {
-            return Assert.Throws<TestShellAPIException>(call).ErrorCode;
-        }
-
         /// <summary>
         /// A client logged on as the administrator, with bob (a user) and, in the domain Lab, the group
         /// LabAdmins (DomainAdmin) that has bob.
