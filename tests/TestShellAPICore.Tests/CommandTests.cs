@@ -506,13 +506,6 @@ namespace TestShellAPICore.Tests
             return message;
         }
 
-        private static string Attribute(TestShellAPICore api, string resource, string name)
-        {
-            string value, resultXml;
-            api.GetAttributeValue(resource, name, out value, out resultXml);
-            return value;
-        }
-
         private static TestShellAPIException Thrown(Action call)
         {
             return Assert.Throws<TestShellAPIException>(call);

@@ -315,13 +315,6 @@ namespace TestShellAPICore.Tests
             return Enumerable.Range(1, mappings.GetLength(0) - 1).Select(row => string.Join(" ", Row(mappings, row))).ToArray();
         }
 
-        private static string Attribute(TestShellAPICore api, string resource, string name)
-        {
-            string value, resultXml;
-            api.GetAttributeValue(resource, name, out value, out resultXml);
-            return value;
-        }
-
         private sealed class RouteTables
         {
             public string[,] Connected, Requested, RequestedSegments, Connectors, ConnectorAttributes;

@@ -46,6 +46,13 @@ namespace TestShellAPICore.Tests
             return port;
         }
 
+        protected static string Attribute(TestShellAPICore api, string resource, string name)
+        {
+            string value, resultXml;
+            api.GetAttributeValue(resource, name, out value, out resultXml);
+            return value;
+        }
+
         protected static TestShellAPIErrorCode Refusal(Action call)
         {
             return Assert.Throws<TestShellAPIException>(call).ErrorCode;
