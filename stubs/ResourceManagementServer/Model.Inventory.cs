@@ -147,7 +147,7 @@ namespace ResourceManagementServer
         /// <summary>
         /// Who mapped it from which machine and when, for the utilization report.
         /// </summary>
-        public readonly DateTime Created = DateTime.Now;
+        public readonly DateTime Created = DateTime.UtcNow;
         public string User;
         public string Machine;
 

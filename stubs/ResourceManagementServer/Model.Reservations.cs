@@ -12,8 +12,8 @@ namespace ResourceManagementServer
     public partial class StandInReservation
     {
         public readonly Guid Id = Guid.NewGuid();
-        public readonly DateTime Created = DateTime.Now;
-        public DateTime Modified = DateTime.Now;
+        public readonly DateTime Created = DateTime.UtcNow;
+        public DateTime Modified = DateTime.UtcNow;
         public string Name;
         public string Description;
         public StandInUser Owner;
@@ -65,7 +65,7 @@ namespace ResourceManagementServer
         {
             get
             {
-                var now = DateTime.Now;
+                var now = DateTime.UtcNow;
                 return now >= EffectiveEnd ? ReservationStatus.Complete : now < Start ? ReservationStatus.Pending : ReservationStatus.Active;
             }
         }

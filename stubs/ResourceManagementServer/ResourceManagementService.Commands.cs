@@ -223,7 +223,7 @@ namespace ResourceManagementServer
 
         public ApiCommandResult BeginPowerOnResource(Guid reservationId, string resourceFullPath, string[] powerPortsFullPath)
         {
-            return BeginPortJob(reservationId, resourceFullPath, powerPortsFullPath, "PowerOn", port => Power(port, true));
+            return BeginPortJob(reservationId, resourceFullPath, powerPortsFullPath, "PowerOn", port => Power(port, true), true);
         }
 
         public ApiCommandResult EndPowerOnResource(Guid executionId)
@@ -233,7 +233,7 @@ namespace ResourceManagementServer
 
         public ApiCommandResult BeginPowerOffResource(Guid reservationId, string resourceFullPath, string[] powerPortsFullPath)
         {
-            return BeginPortJob(reservationId, resourceFullPath, powerPortsFullPath, "PowerOff", port => Power(port, false));
+            return BeginPortJob(reservationId, resourceFullPath, powerPortsFullPath, "PowerOff", port => Power(port, false), true);
         }
 
         public ApiCommandResult EndPowerOffResource(Guid executionId)
@@ -251,7 +251,7 @@ namespace ResourceManagementServer
                 var was = OnOff(port.PoweredOn);
                 port.PoweredOn = true;
                 return string.Format(CultureInfo.InvariantCulture, "power {0} -> off -> on after {1} s", was, delay);
-            });
+            }, true);
         }
 
         public ApiCommandResult EndPowerCycleResource(Guid executionId)
@@ -432,15 +432,20 @@ namespace ResourceManagementServer
 
         /// <summary>
         /// Keeps a power or console job on ports of a reserved resource (each one below it); its End
-        /// changes each port and answers a result per port that says what changed.
+        /// changes each port and answers a result per port that says what changed. A blank list of
+        /// power ports takes the resource's power ports: those below it that are cabled.
         /// </summary>
-        private ApiCommandResult BeginPortJob(Guid reservationId, string resourceFullPath, string[] portsFullPath, string job, Func<StandInResource, string> change)
+        private ApiCommandResult BeginPortJob(Guid reservationId, string resourceFullPath, string[] portsFullPath, string job, Func<StandInResource, string> change, bool powerPorts = false)
         {
             return Serve(() =>
             {
                 var reservation = ReservationWithId(reservationId);
                 var resource = HeldResource(reservation, resourceFullPath);
                 var ports = ResourcesAt(portsFullPath ?? new string[0]);
+                if (ports.Count == 0 && powerPorts)
+                {
+                    ports = resource.SelfAndDescendants().Skip(1).Where(port => port.Connections.Count > 0).ToList();
+                }
                 var stranger = ports.FirstOrDefault(port => !port.Ancestors().Contains(resource));
                 if (stranger != null)
                 {

@@ -497,7 +497,7 @@ namespace ResourceManagementServer
             {
                 foreach (var end in new[] { mapping.Source, mapping.Target })
                 {
-                    m_MappingHistory.Add(new StandInUsage { Resource = end, User = mapping.User, Machine = mapping.Machine, From = mapping.Created, Until = DateTime.Now });
+                    m_MappingHistory.Add(new StandInUsage { Resource = end, User = mapping.User, Machine = mapping.Machine, From = mapping.Created, Until = DateTime.UtcNow });
                 }
             }
             return m_Mappings.RemoveAll(match);

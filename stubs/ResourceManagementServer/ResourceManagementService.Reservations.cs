@@ -136,7 +136,7 @@ namespace ResourceManagementServer
                 }
                 foreach (var entry in entries)
                 {
-                    entry.LockedAt = entry.LockedAt ?? DateTime.Now;
+                    entry.LockedAt = entry.LockedAt ?? DateTime.UtcNow;
                     entry.LockedBy = m_Caller.Name;
                     entry.LockMachine = CallerMachine();
                 }
@@ -182,13 +182,13 @@ namespace ResourceManagementServer
                     Description = string.Empty,
                     Owner = string.IsNullOrEmpty(owner) ? m_Caller : UserNamed(owner),
                     Domain = m_CallerDomain,
-                    Start = startTime,
-                    End = endTime,
+                    Start = Utc(startTime),
+                    End = Utc(endTime),
                     NotifyOnStart = notifyOnStart,
                     NotifyOnEnd = notifyOnEnd,
                     NotificationMinutesBeforeEnd = notificationMinutesBeforeEnd
                 };
-                CheckTimes(reservation);
+                CheckTimes(reservation, reservation.End);
                 reservation.GlobalInputs.AddRange((globalInputs ?? new UpdateTopologyGlobalInputsRequest[0])
                     .Select(input => new StandInInput { Name = input.ParamName, Value = input.Value }));
                 reservation.RequirementsInputs.AddRange((requirementsInputs ?? new UpdateTopologyRequirementsInputsRequest[0])
@@ -211,7 +211,7 @@ namespace ResourceManagementServer
 
         public ApiCommandResult CreateImmediateReservation(string reservationName, string owner, int durationInMinutes, bool notifyOnStart, bool notifyOnEnd, int notificationMinutesBeforeEnd, string topologyFullPath = null, UpdateTopologyGlobalInputsRequest[] globalInputs = null, UpdateTopologyRequirementsInputsRequest[] requirementsInputs = null, UpdateTopologyAdditionalInfoInputsRequest[] additionalInfoInputs = null)
         {
-            var now = DateTime.Now;
+            var now = DateTime.UtcNow;
             return CreateReservation(reservationName, owner, now, now.AddMinutes(durationInMinutes), notifyOnStart, notifyOnEnd, notificationMinutesBeforeEnd,
                 topologyFullPath, globalInputs, requirementsInputs, additionalInfoInputs);
         }
@@ -254,7 +254,7 @@ namespace ResourceManagementServer
             {
                 var reservation = ReservationWithId(reservationId);
                 CheckNotCompleted(reservation);
-                reservation.ActualEnd = DateTime.Now;
+                reservation.ActualEnd = DateTime.UtcNow;
                 reservation.Resources.ForEach(Unlock);
                 if (unmap)
                 {
@@ -384,7 +384,7 @@ namespace ResourceManagementServer
             {
                 var reservation = ReservationWithId(reservationId);
                 reservation.Description = description;
-                reservation.Modified = DateTime.Now;
+                reservation.Modified = DateTime.UtcNow;
                 return Ok();
             });
         }
@@ -394,7 +394,7 @@ namespace ResourceManagementServer
         /// </summary>
         public ApiCommandResult GetScheduledReservations(DateTime fromTime, DateTime untilTime)
         {
-            var reservations = m_Reservations.Where(reservation => reservation.Overlaps(fromTime, untilTime));
+            var reservations = m_Reservations.Where(reservation => reservation.Overlaps(Utc(fromTime), Utc(untilTime)));
             return Ok(new GetReservationsInRangeResponseInfo { Reservations = reservations.Select(Summary<ReservationShortInfo>).ToArray() });
         }
 
@@ -413,12 +413,10 @@ namespace ResourceManagementServer
             {
                 var reservation = ReservationWithId(reservationId);
                 CheckNotCompleted(reservation);
-                if (reservation.End.AddMinutes(minutesToAdd) <= reservation.Start)
-                {
-                    throw Refuse(TestShellAPIErrorCode.InvalidEndTime, "Reservation '{0}' would end before it starts", reservation.Name);
-                }
-                reservation.End = reservation.End.AddMinutes(minutesToAdd);
-                reservation.Modified = DateTime.Now;
+                var end = reservation.End.AddMinutes(minutesToAdd);
+                CheckTimes(reservation, end);
+                reservation.End = end;
+                reservation.Modified = DateTime.UtcNow;
                 Recheck(reservation);
                 return Ok();
             });
@@ -432,7 +430,7 @@ namespace ResourceManagementServer
             return Serve(() =>
             {
                 var reservation = ReservationWithId(reservationId);
-                var from = reservation.Start > DateTime.Now ? reservation.Start : DateTime.Now;
+                var from = reservation.Start > DateTime.UtcNow ? reservation.Start : DateTime.UtcNow;
                 var remaining = reservation.Status == ReservationStatus.Complete ? 0 : (reservation.End - from).TotalMinutes;
                 return Ok(new GetReservationRemainingTimeInfo { RemainingTimeInMinutes = remaining });
             });
@@ -505,8 +503,8 @@ namespace ResourceManagementServer
         /// </summary>
         partial void FillReservationColumns(FindResourceInfo info, StandInResource resource, DateTime? fromTime, DateTime? untilTime)
         {
-            var from = fromTime ?? DateTime.Now;
-            var until = untilTime ?? DateTime.MaxValue;
+            var from = fromTime.HasValue ? Utc(fromTime.Value) : DateTime.UtcNow;
+            var until = untilTime.HasValue ? Utc(untilTime.Value) : DateTime.MaxValue;
             info.Reservations = HoldersOf(resource, from, until).Select(holder => new FindResourceReservationInfo
             {
                 ReservationId = holder.Key.Id.ToString(),
@@ -582,20 +580,21 @@ namespace ResourceManagementServer
         }
 
         /// <summary>
-        /// The end must follow the start, and the owner's limits (UpdateUsersLimitations) hold.
+        /// The end, a new one or the reservation's own, must follow the start, and the owner's limits
+        /// (UpdateUsersLimitations) hold.
         /// </summary>
-        private void CheckTimes(StandInReservation reservation)
+        private void CheckTimes(StandInReservation reservation, DateTime end)
         {
             var owner = reservation.Owner;
-            if (reservation.End <= reservation.Start)
+            if (end <= reservation.Start)
             {
-                throw Refuse(TestShellAPIErrorCode.InvalidEndTime, "The end {0} is not after the start {1}", FormatDate(reservation.End), FormatDate(reservation.Start));
+                throw Refuse(TestShellAPIErrorCode.InvalidEndTime, "The end {0} is not after the start {1}", FormatDate(end), FormatDate(reservation.Start));
             }
-            if (owner.MaxReservationDuration < (reservation.End - reservation.Start).TotalMinutes)
+            if (owner.MaxReservationDuration < (end - reservation.Start).TotalMinutes)
             {
                 throw Refuse(TestShellAPIErrorCode.InvalidEndTime, "User '{0}' may reserve for {1} minutes at most", owner.Name, owner.MaxReservationDuration);
             }
-            var concurrent = m_Reservations.Count(other => other.Owner == owner && other.Status != ReservationStatus.Complete && other.Overlaps(reservation.Start, reservation.End));
+            var concurrent = m_Reservations.Count(other => other != reservation && other.Owner == owner && other.Status != ReservationStatus.Complete && other.Overlaps(reservation.Start, end));
             if (owner.MaxConcurrentReservations <= concurrent)
             {
                 throw Refuse(TestShellAPIErrorCode.InsufficientPermissions, "User '{0}' may have {1} reservations at a time at most", owner.Name, owner.MaxConcurrentReservations);
@@ -702,7 +701,7 @@ namespace ResourceManagementServer
         {
             if (entry.Locked)
             {
-                m_LockHistory.Add(new StandInUsage { Resource = entry.Resource, User = entry.LockedBy, Machine = entry.LockMachine, From = entry.LockedAt.Value, Until = DateTime.Now });
+                m_LockHistory.Add(new StandInUsage { Resource = entry.Resource, User = entry.LockedBy, Machine = entry.LockMachine, From = entry.LockedAt.Value, Until = DateTime.UtcNow });
                 entry.LockedAt = null;
             }
         }

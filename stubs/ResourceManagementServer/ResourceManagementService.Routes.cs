@@ -294,7 +294,8 @@ namespace ResourceManagementServer
 
         /// <summary>
         /// The segments of a shortest path (breadth-first) of at most maxHops steps, each a cable or a
-        /// pass from one port of a root resource to another; none is NoAvailableRoute.
+        /// pass from one port of a root resource to another, but for the source's and the target's
+        /// roots; none is NoAvailableRoute.
         /// </summary>
         private static List<StandInResource[]> PathOf(StandInResource source, StandInResource target, int maxHops)
         {
@@ -306,7 +307,7 @@ namespace ResourceManagementServer
                 foreach (var resource in frontier)
                 {
                     var cables = resource.Connections.Select(connection => connection.Other(resource));
-                    var passes = resource.Parent == null ? Enumerable.Empty<StandInResource>()
+                    var passes = resource.Parent == null || resource.Root == source.Root || resource.Root == target.Root ? Enumerable.Empty<StandInResource>()
                         : resource.Root.SelfAndDescendants().Where(port => port.Parent != null && port != resource);
                     foreach (var neighbour in cables.Concat(passes).Where(neighbour => !previous.ContainsKey(neighbour)))
                     {

@@ -167,6 +167,8 @@ namespace ResourceManagementServer
         /// </summary>
         public ApiCommandResult GenerateUtilizationReport(string resourceFamilyName, DateTime fromDate, DateTime toDate, string resourceFullName, string resourceModelName, bool includeChildResources, string groupBy, string utilizationReportType)
         {
+            fromDate = Utc(fromDate);
+            toDate = Utc(toDate);
             return Serve(() =>
             {
                 if (toDate <= fromDate)
@@ -376,13 +378,16 @@ namespace ResourceManagementServer
         }
 
         /// <summary>
-        /// Nobody logs on to an archived domain until it is unarchived.
+        /// Nobody logs on to an archived domain until it is unarchived; its reservations that have
+        /// not started are deleted.
         /// </summary>
         public ApiCommandResult ArchiveDomain(string domainName)
         {
             return Serve(() =>
             {
-                DomainNamed(domainName).IsArchived = true;
+                var domain = DomainNamed(domainName);
+                domain.IsArchived = true;
+                m_Reservations.RemoveAll(reservation => reservation.Domain == domain && reservation.Status == ReservationStatus.Pending);
                 return Ok();
             });
         }
@@ -523,7 +528,7 @@ namespace ResourceManagementServer
         /// </summary>
         private IEnumerable<StandInUsage> UsagesOf(string utilizationReportType)
         {
-            var now = DateTime.Now;
+            var now = DateTime.UtcNow;
             switch (utilizationReportType)
             {
                 case "Lock":

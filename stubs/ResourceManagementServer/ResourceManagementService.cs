@@ -80,16 +80,17 @@ namespace ResourceManagementServer
             return LogonAs(m_Users[0], domainName);
         }
 
+        /// <summary>
+        /// Keeps the caller: the stand-in cannot tell clients apart, and others may still be logged on.
+        /// </summary>
         public ApiCommandResult Logoff(string token = null)
         {
-            m_Caller = null;
-            m_CallerDomain = null;
             return Ok();
         }
 
         public ApiCommandResult GetServerDateAndTime()
         {
-            return Ok(new ServerTimeInfo { ServerDateTime = FormatDate(DateTime.Now) });
+            return Ok(new ServerTimeInfo { ServerDateTime = FormatDate(DateTime.UtcNow) });
         }
 
         public ApiCommandResult GetServerTimeZones()
@@ -127,6 +128,15 @@ namespace ResourceManagementServer
         private StandInDomain FindDomain(string name)
         {
             return m_Domains.FirstOrDefault(domain => domain.Name == name);
+        }
+
+        /// <summary>
+        /// A time a caller sent, on the stand-in's clock, which is UTC; a time without a zone is
+        /// taken as UTC, as the server's time that callers read is.
+        /// </summary>
+        private static DateTime Utc(DateTime time)
+        {
+            return time.Kind == DateTimeKind.Unspecified ? DateTime.SpecifyKind(time, DateTimeKind.Utc) : time.ToUniversalTime();
         }
 
         private static string FormatDate(DateTime time)

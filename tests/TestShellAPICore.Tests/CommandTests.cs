@@ -272,7 +272,8 @@ namespace TestShellAPICore.Tests
         public void BeginPowerOnResourcePowersItsPortsOn()
         {
             var api = Lab();
-            Assert.Equal("Lab/R1/P1: power off -> on" + Gap + "Lab/R1/P2: power off -> on", PowerOn(api, R1Ports));
+            Assert.Equal("Lab/R1/P1: power off -> on" + Gap + "Lab/R1/P2: power off -> on", PowerOn(api));
+            Assert.Equal("Lab/R1/P1: power stays on" + Gap + "Lab/R1/P2: power stays on", PowerOn(api, null));
             Assert.Equal("Lab/R1/P1: power stays on", PowerOn(api, "Lab/R1/P1"));
             Assert.Equal(InvalidArgument, Thrown(() => PowerOn(api, "Lab/Pdu1/O1")).ErrorCode);
         }

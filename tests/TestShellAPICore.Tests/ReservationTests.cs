@@ -14,9 +14,10 @@ namespace TestShellAPICore.Tests
         public void CreateReservationIsPendingUntilItsStart()
         {
             var api = Lab();
-            var start = DateTime.Today.AddDays(1).AddHours(9);
+            string serverTime, resultXml;
+            api.GetServerDateAndTime(out serverTime, out resultXml);
+            var start = DateTime.ParseExact(serverTime, DateFormat, null).Date.AddDays(1).AddHours(9);
             Guid id;
-            string resultXml;
             api.CreateReservation("Later", "admin", start, start.AddHours(2), false, true, 10, null, null, null, null, out id, out resultXml);
 
             var details = Details(api, id);
@@ -173,7 +174,7 @@ namespace TestShellAPICore.Tests
 
             var details = Details(api, id);
             Assert.Equal("Completed", details.Status);
-            Assert.InRange(DateTime.ParseExact(details.End, DateFormat, null), DateTime.Now.AddMinutes(-1), DateTime.Now);
+            Assert.InRange(DateTime.ParseExact(details.End, DateFormat, null), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
             Assert.Equal("False", Cell(ResourceDetails(api, "Lab/Sw1"), 1, "Locked"));
             Assert.Equal(ReservationComplete, Refusal(() => api.EndReservation(id, false)));
         }
@@ -333,7 +334,9 @@ namespace TestShellAPICore.Tests
             api.AddNewUser("bob", "pw", "bob@lab", true, false);
             api.UpdateUsersLimitations(new[,] { { "bob", "1", "60" } });
             Assert.Equal(InvalidEndTime, Refusal(() => Immediate(api, "Long", "bob", 61)));
-            Immediate(api, "Hour", "bob", 60);
+            var hour = Immediate(api, "Hour", "bob", 60);
+            Assert.Equal(InvalidEndTime, Refusal(() => api.ExtendReservation(hour, 1)));
+            api.ExtendReservation(hour, -10);
             Assert.Equal(InsufficientPermissions, Refusal(() => Immediate(api, "Second", "bob", 30)));
             var tomorrow = DateTime.Now.AddDays(1);
             Schedule(api, "Tomorrow", "bob", tomorrow, tomorrow.AddHours(1));

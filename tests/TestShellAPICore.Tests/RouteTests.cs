@@ -26,6 +26,19 @@ namespace TestShellAPICore.Tests
 
             Assert.Equal(new[] { Dut1, SwP1, SwP2, Dut2 }, Row(routes, 0));
             Assert.Equal(1, Details(api, id).Requested.GetLength(0));
+
+            // Dut2/P2 on a second switch: the route goes there, not through Dut2/P1 and Dut2 itself.
+            api.CreateResources(new[,]
+            {
+                { "Port", "Dut Port", "P2", "2", "", "Lab/Dut2", "" },
+                { "Port", "L1 Port", "P4", "4", "", "Lab/Sw1", "" },
+                { "Switch", "L1", "Sw2", "10.0.0.2", "Lab", "", "" },
+                { "Port", "L1 Port", "T1", "1", "", "Lab/Sw2", "" },
+                { "Port", "L1 Port", "T2", "2", "", "Lab/Sw2", "" }
+            });
+            api.UpdatePhysicalConnections(new[,] { { "Lab/Dut2/P2", "Lab/Sw2/T2" }, { "Lab/Sw1/P4", "Lab/Sw2/T1" } }, false);
+            api.GetRoutesSolution(id, new[] { Dut1 }, new[] { "Lab/Dut2/P2" }, MappingType.Bidirectional, 5, false, out routes, out resultXml);
+            Assert.Equal(new[] { Dut1, SwP1, "Lab/Sw1/P4", "Lab/Sw2/T1", "Lab/Sw2/T2", "Lab/Dut2/P2" }, Row(routes, 0));
         }
 
         [Fact]

@@ -18,10 +18,14 @@ namespace TestShellAPICore.Tests
             string serverTime, resultXml;
             api.GetServerDateAndTime(out serverTime, out resultXml);
             var time = DateTime.ParseExact(serverTime, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-            Assert.True(Math.Abs((time - DateTime.Now).TotalMinutes) < 1);
+            Assert.True(Math.Abs((time - DateTime.UtcNow).TotalMinutes) < 1);
             Assert.Contains("<ServerDateTime>" + serverTime + "</ServerDateTime>", resultXml);
 
+            var other = LogOn();
             api.Logoff();
+            string[,] details;
+            other.GetUserDetails("admin", out details, out resultXml);
+            Assert.Equal("Global", details[1, 5]);
             var error = Assert.Throws<TestShellAPIException>(() => api.GetServerDateAndTime(out serverTime, out resultXml));
             Assert.Equal("You are not currently logged into server", error.Message);
         }

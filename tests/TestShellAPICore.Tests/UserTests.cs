@@ -362,8 +362,16 @@ namespace TestShellAPICore.Tests
         public void NobodyLogsOnToAnArchivedDomainUntilItIsUnarchived()
         {
             var api = LogOnWithBobInLab();
+            api.Logon("bob", "pw", "Lab");
+            Guid id;
             string xml;
+            string[,] reservations, users;
+            var now = DateTime.UtcNow;
+            api.CreateReservation("Later", "bob", now.AddHours(1), now.AddHours(2), false, false, 0, null, null, null, null, out id, out xml);
+            api.CreateImmediateReservation("Now", "bob", 60, false, false, 0, null, null, null, null, out id, out xml);
             api.ArchiveDomain("Lab", out xml);
+            api.GetScheduledReservations(now, now.AddHours(3), out reservations, out users, out xml);
+            Assert.Equal(new[] { "Now" }, Column(reservations, "Name"));
             Assert.Equal(TestShellAPIErrorCode.InvalidArgument, Refusal(() => api.Logon("bob", "pw", "Lab")));
             api.UnarchiveDomain("Lab", out xml);
             api.Logon("bob", "pw", "Lab");
