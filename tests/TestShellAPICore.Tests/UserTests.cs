@@ -1,5 +1,6 @@
 using System;
 using ValraLor.Contracts.ResourceManagement;
+using ValraLor.ResourceManagement.Service.Domain.ResourceAggragate.Users;
 using Xunit;
 
 namespace TestShellAPICore.Tests
@@ -108,6 +109,8 @@ namespace TestShellAPICore.Tests
             api.UpdateUsersLimitations(new[,] { { "", "1", "1" }, { "bob", "2", "" }, { null, "x", "x" } });
             Assert.Equal(TestShellAPIErrorCode.UserDoesNotExist, Refusal(() => api.UpdateUsersLimitations(new[,] { { "eve", "1", "1" } })));
             Assert.Equal(TestShellAPIErrorCode.InvalidArgument, Refusal(() => api.UpdateUsersLimitations(new[,] { { "bob", "two", "" } })));
+            // A limit left blank is not sent, and such a request still compares.
+            Assert.False(new UserUpdateRequest { Username = "bob", MaxReservationDuration = "5" }.Equals(new UserUpdateRequest { Username = "bob" }));
         }
 
         [Fact]

@@ -34,9 +34,9 @@ namespace ValraLor.ResourceManagement.Service.Domain.ResourceAggragate.Connectio
                 return false;
             }
 
-            return other.SourceResourceFullName.Equals(SourceResourceFullName) &&
-                other.TargetResourceFullName.Equals(TargetResourceFullName) &&
-                other.Direction.Equals(Direction) && other.Alias == Alias;
+            return other.SourceResourceFullName == SourceResourceFullName &&
+                other.TargetResourceFullName == TargetResourceFullName &&
+                other.Direction == Direction && other.Alias == Alias;
         }
 
         public override int GetHashCode()

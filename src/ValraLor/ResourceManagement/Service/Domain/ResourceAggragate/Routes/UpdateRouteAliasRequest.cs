@@ -19,9 +19,9 @@ namespace ValraLor.ResourceManagement.Service.Domain.ResourceAggragate.Routes
             }
 
             // All three fields are compared with ordinal, case-sensitive string equality.
-            return other.SourceResourceName.Equals(this.SourceResourceName) &&
-                   other.TargetResourceName.Equals(this.TargetResourceName) &&
-                   other.Alias.Equals(this.Alias);
+            return other.SourceResourceName == this.SourceResourceName &&
+                   other.TargetResourceName == this.TargetResourceName &&
+                   other.Alias == this.Alias;
         }
 
         public override int GetHashCode()

@@ -20,9 +20,9 @@ namespace ValraLor.ResourceManagement.Service.Domain.ResourceAggragate.Users
                 return false;
             }
 
-            return other.Username.Equals(this.Username)
-                && other.MaxReservationDuration.Equals(this.MaxReservationDuration)
-                && other.MaxConcurrentReservations.Equals(this.MaxConcurrentReservations);
+            return other.Username == this.Username
+                && other.MaxReservationDuration == this.MaxReservationDuration
+                && other.MaxConcurrentReservations == this.MaxConcurrentReservations;
         }
 
         public override int GetHashCode()
