@@ -297,14 +297,14 @@ namespace TestShellAPICore
             };
             topologiesMatrix = new string[topologyShortInfos.Length + 1, headerColumns.Length];
             CopyToMatrix(headerColumns, topologiesMatrix, 0);
-            // Pre-increment at the copy makes the rows and the Index column both start at 1. The
-            // index written is the value before the increment, so the Index column starts at 0.
+            // Pre-increment at the copy makes the rows start at 1, and the Index column written
+            // before it adds one, so it starts at 1 too.
             var topologyIndex = 0;
             foreach (var topologyShortInfo in topologyShortInfos)
             {
                 var values = new[]
                 {
-                    topologyIndex.ToString(),
+                    (topologyIndex + 1).ToString(),
                     topologyShortInfo.Name,
                     topologyShortInfo.Alias,
                     topologyShortInfo.Type.ToString(),
@@ -474,8 +474,7 @@ namespace TestShellAPICore
 
         private static string[] GetResourceListValues(ResourceShortInfo resource)
         {
-            // The column list has 15 titles but only 0-13 are filled. The UniqueIdentifier cell
-            // stays null.
+            // The fixed indices follow the order of GetResourceListColumns.
             var resourceValues = new string[GetResourceListColumns().Length];
             resourceValues[0] = resource.Name;
             resourceValues[1] = resource.Address;
@@ -501,6 +500,7 @@ namespace TestShellAPICore
             }
             resourceValues[12] = resource.Excluded.ToString();
             resourceValues[13] = resource.Permission;
+            resourceValues[14] = resource.UniqeIdentifier;
             return resourceValues;
         }
 
@@ -1867,9 +1867,9 @@ namespace TestShellAPICore
         {
             var servicesHeaderColumns = GetServicesColumns();
             var serviceAttributesHeaderColumns = GetServiceAttributesColumns();
-            var services = servicesList.Services;
-            // Even when the branch is taken, the code below still dereferences services, so a null
-            // list throws, and an empty list gives tables that contain only a header.
+            var services = servicesList.Services ?? new ServiceInfo[0];
+            // A missing list counts as empty. The branch's nulls are overwritten below, so an empty
+            // list gives tables that contain only a header.
             if (services.IsNullOrEmpty())
             {
                 servicesList = null;

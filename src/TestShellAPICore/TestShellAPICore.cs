@@ -1795,13 +1795,15 @@ namespace TestShellAPICore
 		/// </summary>
 		private static byte[] GetEmbeddedResourceAssemblyBytes(Assembly containingAssembly, string resourcePath)
 		{
-			var infrastructureAssemblyStream =
-				containingAssembly.GetManifestResourceStream(resourcePath);
-			var assemblyBinaryReader =
-				new BinaryReader(infrastructureAssemblyStream);
-			var assemblyBytes =
-				assemblyBinaryReader.ReadBytes((int)infrastructureAssemblyStream.Length);
-			return assemblyBytes;
+			using (var infrastructureAssemblyStream =
+				containingAssembly.GetManifestResourceStream(resourcePath))
+			using (var assemblyBinaryReader =
+				new BinaryReader(infrastructureAssemblyStream))
+			{
+				var assemblyBytes =
+					assemblyBinaryReader.ReadBytes((int)infrastructureAssemblyStream.Length);
+				return assemblyBytes;
+			}
 		}
 
 		/// <summary>

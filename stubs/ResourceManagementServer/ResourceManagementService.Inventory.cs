@@ -722,7 +722,8 @@ namespace ResourceManagementServer
                 Permission = EditPermission,
                 Locked = lockInfo != null,
                 LockInfo = lockInfo,
-                Excluded = resource.Excluded
+                Excluded = resource.Excluded,
+                UniqeIdentifier = resource.UniqueIdentifier
             };
         }
 

@@ -57,7 +57,7 @@ namespace TestShellAPICore.Tests
             var id = Reserve(api, "Mine", Web);
             string xml;
             api.SaveReservationAsTopology(id.ToString(), "Topologies", "Derived", true, out xml);
-            Assert.Equal(new[] { "0", Web, "Web", "Regular", "Ready" }, Row(TopologyDetails(api, "Topologies/Derived").Parent, 1));
+            Assert.Equal(new[] { "1", Web, "Web", "Regular", "Ready" }, Row(TopologyDetails(api, "Topologies/Derived").Parent, 1));
         }
 
         [Fact]
@@ -266,6 +266,10 @@ namespace TestShellAPICore.Tests
             Assert.Equal(new[] { "Disk" }, Column(Services(api, "Storage", null)[0], "Name"));
             Assert.Equal(new[] { "1", "Id", "String", "False", "", "" }, Row(Services(api, "Networking", "Vlan")[1], 1));
             Assert.Equal(1, Services(api, "Storage", "Vlan")[0].GetLength(0));
+            // An answer without its list of services gives the same header-only tables.
+            string[,] services, attributes;
+            ApiCommandResultHelper.ConvertServicesListToMatrixRepresentation(new ServicesListInfo(), out services, out attributes);
+            Assert.Equal(new[] { 1, 1 }, new[] { services.GetLength(0), attributes.GetLength(0) });
         }
 
         [Fact]

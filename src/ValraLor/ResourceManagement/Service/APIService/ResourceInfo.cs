@@ -105,6 +105,8 @@ namespace ValraLor.ResourceManagement.Service.APIService
         public ResourceLockInfo LockInfo { get; set; }
 
         public bool Excluded { get; set; }
+
+        public string UniqeIdentifier { get; set; }
     }
 
     [Serializable]
