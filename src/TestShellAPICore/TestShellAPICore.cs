@@ -199,8 +199,8 @@ namespace TestShellAPICore
 		{
 			var result = ServiceCallWrapper(() => Service.GetResourceDetails(resourceFullPath, showAllDomains),
 				out resultXml);
-			var resourceInfos = (ResourceInfo)result.ResponseInfo;
-			ApiCommandResultHelper.ConvertResourceWithChildrenToMatrixRepresentation(resourceInfos, out resource, out attributes);
+			var resourceInfo = (ResourceInfo)result.ResponseInfo;
+			ApiCommandResultHelper.ConvertResourceWithChildrenToMatrixRepresentation(resourceInfo, out resource, out attributes);
 		}
 
 		public void GetAttributeValue(string resourceFullPath, string attributeName, out string attributeValue,
@@ -1274,8 +1274,8 @@ namespace TestShellAPICore
 		public void GetUserDetails(string username, out string[,] userDetails, out string resultXml)
 		{
 			var result = ServiceCallWrapper(() => Service.GetUserDetails(username), out resultXml);
-			var lockedResourcesInfo = (UserInfo)result.ResponseInfo;
-			var usersInfo = new[] { lockedResourcesInfo };
+			var userInfo = (UserInfo)result.ResponseInfo;
+			var usersInfo = new[] { userInfo };
 			userDetails = GetUserInfoMatrix(usersInfo);
 		}
 
@@ -1669,7 +1669,7 @@ namespace TestShellAPICore
 				var sb = new StringBuilder();
 
 				var bIsTheFirstElement = true;
-				foreach (var executionResultListInfo in commandExecutionResultList.Results)
+				foreach (var executionResultInfo in commandExecutionResultList.Results)
 				{
 					if (bIsTheFirstElement)
 					{
@@ -1679,7 +1679,7 @@ namespace TestShellAPICore
 					{
 						sb.AppendLine(Environment.NewLine);
 					}
-					sb.Append(GetOutputFromExecutionResult(executionResultListInfo));
+					sb.Append(GetOutputFromExecutionResult(executionResultInfo));
 				}
 
 				output = sb.ToString();
@@ -1785,7 +1785,7 @@ namespace TestShellAPICore
 		private static Assembly CurrentDomainAssemblyResolve(object sender, ResolveEventArgs args)
 		{
 			Assembly assembly =
-					LoadedAssembly.Find(ints => ints.ToString().Contains(args.Name));
+					LoadedAssembly.Find(loaded => loaded.ToString().Contains(args.Name));
 			return assembly;
 		}
 
@@ -1795,13 +1795,13 @@ namespace TestShellAPICore
 		/// </summary>
 		private static byte[] GetEmbeddedResourceAssemblyBytes(Assembly containingAssembly, string resourcePath)
 		{
-			using (var infrastructureAssemblyStream =
+			using (var resourceStream =
 				containingAssembly.GetManifestResourceStream(resourcePath))
 			using (var assemblyBinaryReader =
-				new BinaryReader(infrastructureAssemblyStream))
+				new BinaryReader(resourceStream))
 			{
 				var assemblyBytes =
-					assemblyBinaryReader.ReadBytes((int)infrastructureAssemblyStream.Length);
+					assemblyBinaryReader.ReadBytes((int)resourceStream.Length);
 				return assemblyBytes;
 			}
 		}
