@@ -122,7 +122,7 @@ namespace TestShellAPICore
                 // When fullDescription is false, the resource and attribute tables keep their
                 // computed size but only the header row is filled, and the remaining rows stay
                 // null.
-                if (fullDescription.Equals(true))
+                if (fullDescription)
                 {
                     // Collect Resource Attributes
                     foreach (var resource in activeTopology.Resources ?? Enumerable.Empty<ActiveTopologyResourceInfo>())
@@ -866,31 +866,31 @@ namespace TestShellAPICore
         public static string[,] ConvertDomainGroupListToMatrixRepresentation(DomainInfoGroup[] groups)
         {
             var headerColumns = GetBasicDomainGroupInfoColumns();
-            var resourcesMatrix = new string[groups.Length + 1, headerColumns.Length];
-            CopyToMatrix(headerColumns, resourcesMatrix, 0);
+            var groupsMatrix = new string[groups.Length + 1, headerColumns.Length];
+            CopyToMatrix(headerColumns, groupsMatrix, 0);
 
             for (var i = 0; i < groups.Length; i++)
             {
                 var values = GetBasicDomainGroupInfoValues(groups[i]).ToArray();
-                CopyToMatrix(values, resourcesMatrix, i + 1);
+                CopyToMatrix(values, groupsMatrix, i + 1);
             }
 
-            return resourcesMatrix;
+            return groupsMatrix;
         }
 
         public static string[,] ConvertDomainTopologyListToMatrixRepresentation(DomainInfoTopology[] topologies)
         {
             var headerColumns = GetBasicDomainTopologyInfoColumns();
-            var resourcesMatrix = new string[topologies.Length + 1, headerColumns.Length];
-            CopyToMatrix(headerColumns, resourcesMatrix, 0);
+            var topologiesMatrix = new string[topologies.Length + 1, headerColumns.Length];
+            CopyToMatrix(headerColumns, topologiesMatrix, 0);
 
             for (var i = 0; i < topologies.Length; i++)
             {
                 var values = GetBasicDomainTopologyInfoValues(topologies[i]).ToArray();
-                CopyToMatrix(values, resourcesMatrix, i + 1);
+                CopyToMatrix(values, topologiesMatrix, i + 1);
             }
 
-            return resourcesMatrix;
+            return topologiesMatrix;
         }
 
         public static string[,] ConvertDomainResourceListToMatrixRepresentation(DomainInfoResource[] resources)
@@ -911,46 +911,46 @@ namespace TestShellAPICore
         public static string[,] ConvertResourceConflictListToMatrixRepresentation(ResourceConflictInfo[] conflicts)
         {
             var headerColumns = GetBasicResourceConflictInfoColumns();
-            var resourcesMatrix = new string[conflicts.Length + 1, headerColumns.Length];
-            CopyToMatrix(headerColumns, resourcesMatrix, 0);
+            var conflictsMatrix = new string[conflicts.Length + 1, headerColumns.Length];
+            CopyToMatrix(headerColumns, conflictsMatrix, 0);
 
             for (var i = 0; i < conflicts.Length; i++)
             {
                 var values = GetBasicResourceConflictInfoValues(conflicts[i]).ToArray();
-                CopyToMatrix(values, resourcesMatrix, i + 1);
+                CopyToMatrix(values, conflictsMatrix, i + 1);
             }
 
-            return resourcesMatrix;
+            return conflictsMatrix;
         }
 
         public static void ConvertAppsToMatrixRepresentation(TopologyAppResourceInfo[] appResourceInfos, out string[,] apps)
         {
             var headerColumns = GetBasicAppsInfoColumns();
-            var resourcesMatrix = new string[appResourceInfos.Length + 1, headerColumns.Length];
-            CopyToMatrix(headerColumns, resourcesMatrix, 0);
+            var appsMatrix = new string[appResourceInfos.Length + 1, headerColumns.Length];
+            CopyToMatrix(headerColumns, appsMatrix, 0);
 
             for (var i = 0; i < appResourceInfos.Length; i++)
             {
                 var values = GetBasicAppInfoValues(appResourceInfos[i]).ToArray();
-                CopyToMatrix(values, resourcesMatrix, i + 1);
+                CopyToMatrix(values, appsMatrix, i + 1);
             }
 
-            apps = resourcesMatrix;
+            apps = appsMatrix;
         }
 
         public static string[,] ConvertAppsToMatrixRepresentation(ReservationAppResource[] reservationAppResources)
         {
             var headerColumns = GetBasicAppsInfoColumns();
-            var resourcesMatrix = new string[reservationAppResources.Length + 1, headerColumns.Length];
-            CopyToMatrix(headerColumns, resourcesMatrix, 0);
+            var appsMatrix = new string[reservationAppResources.Length + 1, headerColumns.Length];
+            CopyToMatrix(headerColumns, appsMatrix, 0);
 
             for (var i = 0; i < reservationAppResources.Length; i++)
             {
                 var values = GetBasicAppInfoValues(reservationAppResources[i]).ToArray();
-                CopyToMatrix(values, resourcesMatrix, i + 1);
+                CopyToMatrix(values, appsMatrix, i + 1);
             }
 
-            return resourcesMatrix;
+            return appsMatrix;
         }
 
         private static IEnumerable<string> GetBasicDomainGroupInfoValues(DomainInfoGroup domainGroupInfo)
@@ -1080,9 +1080,9 @@ namespace TestShellAPICore
             // does not promise this.
             for (var i = 0; i < topologiesIndex.Count; i++)
             {
-                var topologies1 = topologiesIndex.ElementAt(i);
-                var topologyIndex = topologies1.Value.ToString();
-                var topologyName = topologies1.Key;
+                var topologyEntry = topologiesIndex.ElementAt(i);
+                var topologyIndex = topologyEntry.Value.ToString();
+                var topologyName = topologyEntry.Key;
                 var topologyAlias = topologiesByName[topologyName].Alias;
                 var topologyType = topologiesByName[topologyName].Type.ToString();
                 var topologyState = topologiesByName[topologyName].State.ToString();
@@ -1148,10 +1148,10 @@ namespace TestShellAPICore
             var topologiesRouteInfo = reservationDescriptionInfo.TopologiesRouteInfo;
             // Routes are grouped per topology, so the route index counts across all groups, and a
             // topology's segment rows carry the index of their route.
-            var oRoute = topologiesRouteInfo.GroupBy(o => o.TopologyName);
+            var routeGroups = topologiesRouteInfo.GroupBy(o => o.TopologyName);
             var routesIndex = 1;
             var segmentsIndex = 1;
-            foreach (var routeGroup in oRoute)
+            foreach (var routeGroup in routeGroups)
             {
                 var topologyName = routeGroup.Key;
                 var topologyIndx = topologiesIndex[topologyName];
@@ -1159,12 +1159,12 @@ namespace TestShellAPICore
                 var allRoutes = routeGroup.SelectMany(o => o.Routes);
                 foreach (var route in allRoutes)
                 {
-                    var resValues = new[]
+                    var routeValues = new[]
                     {
                             routesIndex.ToString(), topologyIndx.ToString()
                         }.Concat(GetBasicTopologyRouteInfoValues(route)).ToArray();
 
-                    CopyToMatrix(resValues, routes, routesIndex);
+                    CopyToMatrix(routeValues, routes, routesIndex);
 
                     foreach (var segmentInfo in route.Segments)
                     {
@@ -1699,8 +1699,8 @@ namespace TestShellAPICore
 
             for (int i = 0; i < connectors.Length; i++)
             {
-                var temporaryConnector = connectors[i];
-                CopyToMatrix(new[] { temporaryConnector.Source, temporaryConnector.Target, temporaryConnector.Direction, temporaryConnector.Alias, temporaryConnector.State }, connectorsMatrix, i + 1);
+                var connector = connectors[i];
+                CopyToMatrix(new[] { connector.Source, connector.Target, connector.Direction, connector.Alias, connector.State }, connectorsMatrix, i + 1);
             }
 
             return connectorsMatrix;
@@ -1850,17 +1850,17 @@ namespace TestShellAPICore
         public static string[,] ConvertLiveStatusListToMatrixRepresentation(ReservationLiveStatus[] reservationLiveStatuses)
         {
             var headerColumns = GetBasicReservationLiveStatusInfoColumns();
-            var resourcesMatrix = new string[(reservationLiveStatuses.Length + 1), headerColumns.Length];
-            CopyToMatrix(headerColumns, resourcesMatrix, 0);
+            var liveStatusesMatrix = new string[(reservationLiveStatuses.Length + 1), headerColumns.Length];
+            CopyToMatrix(headerColumns, liveStatusesMatrix, 0);
 
             // The loop runs over the matrix rows from 1, and i-1 picks the source item.
             for (int i = 1; i < reservationLiveStatuses.Length + 1; i++)
             {
-                resourcesMatrix[i, 0] = reservationLiveStatuses[i - 1].ReservationId;
-                resourcesMatrix[i, 1] = reservationLiveStatuses[i - 1].ReservationLiveStatusName;
-                resourcesMatrix[i, 2] = reservationLiveStatuses[i - 1].ReservationLiveStatusDescription;
+                liveStatusesMatrix[i, 0] = reservationLiveStatuses[i - 1].ReservationId;
+                liveStatusesMatrix[i, 1] = reservationLiveStatuses[i - 1].ReservationLiveStatusName;
+                liveStatusesMatrix[i, 2] = reservationLiveStatuses[i - 1].ReservationLiveStatusDescription;
             }
-            return resourcesMatrix;
+            return liveStatusesMatrix;
         }
 
         public static void ConvertServicesListToMatrixRepresentation(ServicesListInfo servicesList, out string[,] servicesMatrix, out string[,] serviceAttributesMatrix)
