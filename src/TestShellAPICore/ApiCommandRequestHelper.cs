@@ -126,8 +126,7 @@ namespace TestShellAPICore
         }
 
         /// <summary>
-        /// Each row needs four columns: source resource, source port, destination resource,
-        /// destination port.
+        /// Each row needs four columns: source resource, target resource, direction, alias.
         /// </summary>
         public static SetConnectorRequest[] ParseSetConnectorRequests(string[,] setConnectorRequests)
         {
@@ -139,11 +138,11 @@ namespace TestShellAPICore
             var result = new List<SetConnectorRequest>();
             for (int i = 0; i < setConnectorRequests.GetLength(0); i++)
             {
-                var sourceResourceName = setConnectorRequests[i, 0];
-                var sourceResourcePort = setConnectorRequests[i, 1];
-                var destinationResourceName = setConnectorRequests[i, 2];
-                var destinationResourcePort = setConnectorRequests[i, 3];
-                result.Add(new SetConnectorRequest(sourceResourceName, sourceResourcePort, destinationResourceName, destinationResourcePort));
+                var sourceResourceFullName = setConnectorRequests[i, 0];
+                var targetResourceFullName = setConnectorRequests[i, 1];
+                var direction = setConnectorRequests[i, 2];
+                var alias = setConnectorRequests[i, 3];
+                result.Add(new SetConnectorRequest(sourceResourceFullName, targetResourceFullName, direction, alias));
             }
 
             return result.ToArray();
@@ -207,9 +206,9 @@ namespace TestShellAPICore
             // get rows count
             var rowsCount = matrix.Length / 3; //3 is the number of fixed columns
             var requests = new List<UpdateTopologyAdditionalInfoInputsRequest>();
-            for (int insertIndex = 0; insertIndex < rowsCount; insertIndex++)
+            for (int rowIndex = 0; rowIndex < rowsCount; rowIndex++)
             {
-                requests.Add(new UpdateTopologyAdditionalInfoInputsRequest { ResourceName = matrix[insertIndex, 0], ParamName = matrix[insertIndex, 1], Value = matrix[insertIndex, 2] });
+                requests.Add(new UpdateTopologyAdditionalInfoInputsRequest { ResourceName = matrix[rowIndex, 0], ParamName = matrix[rowIndex, 1], Value = matrix[rowIndex, 2] });
             }
             return requests.ToArray();
         }
@@ -224,12 +223,12 @@ namespace TestShellAPICore
             // get rows count
             var rowsCount = matrix.Length / 4; //4 is the number of fixed columns
             var requests = new List<UpdateTopologyRequirementsInputsRequest>();
-            for (int insertIndex = 0; insertIndex < rowsCount; insertIndex++)
+            for (int rowIndex = 0; rowIndex < rowsCount; rowIndex++)
             {
                 // Enum.Parse is case-sensitive here and throws ArgumentException on a name that is
                 // not an InputType member, and ArgumentNullException on null, so one bad row fails
                 // the whole call.
-                requests.Add(new UpdateTopologyRequirementsInputsRequest { ResourceName = matrix[insertIndex, 0], ParamName = matrix[insertIndex, 1], Value = matrix[insertIndex, 2], Type = (ValraLor.ResourceManagement.Service.APIService.InputType)Enum.Parse(typeof(ValraLor.ResourceManagement.Service.APIService.InputType), matrix[insertIndex, 3]) });
+                requests.Add(new UpdateTopologyRequirementsInputsRequest { ResourceName = matrix[rowIndex, 0], ParamName = matrix[rowIndex, 1], Value = matrix[rowIndex, 2], Type = (ValraLor.ResourceManagement.Service.APIService.InputType)Enum.Parse(typeof(ValraLor.ResourceManagement.Service.APIService.InputType), matrix[rowIndex, 3]) });
             }
             return requests.ToArray();
         }
