@@ -120,9 +120,8 @@ namespace TestShellAPICore
             }
             // Dictionary enumeration order is not guaranteed to follow insertion, so request order
             // should not be relied on.
-            var result = dict.Select(resourceAttributesEntity => new ResourceAttributesUpdateRequest(resourceAttributesEntity.Key, resourceAttributesEntity.Value.ToArray()))
+            return dict.Select(resourceAttributesEntity => new ResourceAttributesUpdateRequest(resourceAttributesEntity.Key, resourceAttributesEntity.Value.ToArray()))
                              .ToArray();
-            return result;
         }
 
         /// <summary>
@@ -172,8 +171,7 @@ namespace TestShellAPICore
         /// </summary>
         public static AttributeNameValue[] ConvertAttributesValuesArrayToAttributeNameValueArray(string[,] attributeValues)
         {
-            var result = attributeValues != null ? ConverMatrixToAttributeValueInfo(attributeValues).ToArray() : new AttributeNameValue[] { };
-            return result;
+            return attributeValues != null ? ConverMatrixToAttributeValueInfo(attributeValues).ToArray() : new AttributeNameValue[] { };
         }
 
         /// <summary>

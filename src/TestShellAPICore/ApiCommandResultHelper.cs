@@ -243,14 +243,12 @@ namespace TestShellAPICore
 
         private static IEnumerable<string> GetBasicTopologyRouteInfoValues(RouteInfo route)
         {
-            var columns = new[] { route.Source, route.Target, route.RouteType, route.Alias, route.Shared.ToString() };
-            return columns;
+            return new[] { route.Source, route.Target, route.RouteType, route.Alias, route.Shared.ToString() };
         }
 
         private static IEnumerable<string> GetBasicTopologyRouteSegmentInfoValues(RouteSegmentInfo segment)
         {
-            var columns = new[] { segment.Source, segment.Target };
-            return columns;
+            return new[] { segment.Source, segment.Target };
         }
 
         public static void ConvertRoutesToMatrixRepresentation(IEnumerable<RouteInfo> routes, out string[,] routesMatrix,
@@ -427,8 +425,7 @@ namespace TestShellAPICore
 
         private static IEnumerable<string> GetBasicResourcAttributeValues(ResourceInfoResourceAttribute attribute, string resourceName)
         {
-            var columns = new[] { resourceName, attribute.Name, attribute.Value, attribute.Type.ToString() };
-            return columns;
+            return new[] { resourceName, attribute.Name, attribute.Value, attribute.Type.ToString() };
         }
 
         private static IEnumerable<string> GetResourceDetailsValues(ResourceInfo resource)
@@ -549,8 +546,7 @@ namespace TestShellAPICore
 
         private static IEnumerable<string> GetBasicActiveTopologyResourcAttributeValues(ActiveTopologyResourceInfoResourceAttribute attribute, string resourceName)
         {
-            var columns = new[] { resourceName, attribute.Name, attribute.Value, attribute.Type.ToString() };
-            return columns;
+            return new[] { resourceName, attribute.Name, attribute.Value, attribute.Type.ToString() };
         }
 
         private static IEnumerable<string> GetBasicTopologyResourceValues(TopologyResourceInfo resource)
@@ -587,8 +583,7 @@ namespace TestShellAPICore
 
         private static IEnumerable<string> GetBasicTopologyResourcAttributeValues(TopologyResourceInfoResourceAttribute attribute, string resourceName)
         {
-            var columns = new[] { resourceName, attribute.Name, attribute.Value, attribute.Type.ToString() };
-            return columns;
+            return new[] { resourceName, attribute.Name, attribute.Value, attribute.Type.ToString() };
         }
 
         private static IEnumerable<string> GetBasicTopologyAbstractResourceValues(
@@ -607,22 +602,19 @@ namespace TestShellAPICore
 
         private static IEnumerable<string> GetAttributeInfoValues(AttributeValueInfo attribute)
         {
-            var columns = new[] { attribute.Name, attribute.Value };
-            return columns;
+            return new[] { attribute.Name, attribute.Value };
         }
 
         private static IEnumerable<string> GetBasicTopologyAbstractResourceAttributeValues(
             TopologyAbstractResourceInfoAbstractResourceAttribute attribute, string abstractResourceAlias)
         {
-            var columns = new[] { abstractResourceAlias, attribute.Name, attribute.Value, attribute.Type.ToString() };
-            return columns;
+            return new[] { abstractResourceAlias, attribute.Name, attribute.Value, attribute.Type.ToString() };
         }
 
         private static IEnumerable<string> GetBasicTopologyAbstractResourceRequiredAttributeValues(
             TopologyAbstractResourceInfoAbstractResourceRequiredAttribute attribute, string abstractResourceAlias)
         {
-            var columns = new[] { abstractResourceAlias, attribute.Name, attribute.Value, attribute.Type.ToString() };
-            return columns;
+            return new[] { abstractResourceAlias, attribute.Name, attribute.Value, attribute.Type.ToString() };
         }
 
         private static IEnumerable<string> GetBasicReservationValues(ReservationInfo reservation)
@@ -642,173 +634,151 @@ namespace TestShellAPICore
 
         private static string[] GetResourceDetailsColumns()
         {
-            var headerColumns = new[]
+            return new[]
             {
                 "Name", "Address", "FullAddress", "RootAddress", "ResourceFamilyName", "ResourceModelName", "FolderFullPath", "Locked",
                 "LockInfo_ReservationName", "LockInfo_Username", "LockInfo_MachineName", "LockInfo_Created", "Excluded", "Permission", "UniqueIdentifier",
                 "Connected To", "Description"
             };
-            return headerColumns;
         }
         
         private static string[] GetResourceListColumns()
         {
-            var headerColumns = new[]
+            return new[]
             {
                 "Name", "Address", "FullAddress", "RootAddress", "ResourceFamilyName", "ResourceModelName", "FolderFullPath", "Locked",
                 "LockInfo_ReservationName", "LockInfo_Username", "LockInfo_MachineName", "LockInfo_Created", "Excluded", "Permission", "UniqueIdentifier"
             };
-            return headerColumns;
         }
 
         private static string[] GetBasicActiveTopologyColumns()
         {
-            var headerColumns = new[] { "TopologyReservationName", "TopologyName", "Username", "MachineName" };
-            return headerColumns;
+            return new[] { "TopologyReservationName", "TopologyName", "Username", "MachineName" };
         }
 
         private static string[] GetBasicActiveTopologyResourceColumns()
         {
-            var headerColumns = new[]
+            return new[]
             {
                 "Name", "Address", "FullAddress", "RootAddress", "ResourceFamilyName", "ResourceModelName", "FolderFullPath", "Locked",
                 "LockInfo_ReservationName", "LockInfo_Username", "LockInfo_MachineName", "LockInfo_Created", "Alias"
             };
-            return headerColumns;
         }
         
         private static string[] GetBasicTopologyResourceColumns()
         {
-            var headerColumns = new[]
+            return new[]
             {
                 "Name", "Address", "FullAddress", "RootAddress", "ResourceFamilyName", "ResourceModelName", "FolderFullPath", "Locked",
                 "LockInfo_ReservationName", "LockInfo_Username", "LockInfo_MachineName", "LockInfo_Created", "Excluded", "Alias", "WillBeLocked"
             };
-            return headerColumns;
         }
 
         private static string[] GetBasicTopologyAbstractResourceColumns()
         {
-            var headerColumns = new[] { "ResourceFamilyName", "ResourceModelName", "Alias", "WillBeLocked", "Valid", "Quantity" };
-            return headerColumns;
+            return new[] { "ResourceFamilyName", "ResourceModelName", "Alias", "WillBeLocked", "Valid", "Quantity" };
         }
 
         private static string[] GetBasicReservationColumns()
         {
-            var headerColumns = new[] { "Name", "Owner", "Created" };
-            return headerColumns;
+            return new[] { "Name", "Owner", "Created" };
         }
 
         private static string[] GetBasicDomainTopologyInfoColumns()
         {
-            var headerColumns = new[] { "Name", "Description" };
-            return headerColumns;
+            return new[] { "Name", "Description" };
         }
 
         private static string[] GetBasicDomainResourceInfoColumns()
         {
-            var headerColumns = new[] { "Name", "Path" };
-            return headerColumns;
+            return new[] { "Name", "Path" };
         }
 
         private static string[] GetBasicDomainGroupInfoColumns()
         {
-            var headerColumns = new[] { "Name", "Description", "Role" };
-            return headerColumns;
+            return new[] { "Name", "Description", "Role" };
         }
 
         private static string[] GetBasicResourceConflictInfoColumns()
         {
-            var headerColumns = new[] { "ResourceName", "ConflictType", "Topology", "ConflictWith", "ConflictWithUser", "ConflictStarted", "ConflictPlannedEndTime" };
-            return headerColumns;
+            return new[] { "ResourceName", "ConflictType", "Topology", "ConflictWith", "ConflictWithUser", "ConflictStarted", "ConflictPlannedEndTime" };
         }
 
         private static string[] GetBasicAppsInfoColumns()
         {
-            var headerColumns = new[] { "Name", "LogicalResourceFamily", "LogicalResourceModel" };
-            return headerColumns;
+            return new[] { "Name", "LogicalResourceFamily", "LogicalResourceModel" };
         }
 
         private static string[] GetBasicReservationShortInfoColumns()
         {
-            var headerColumns = new[]
+            return new[]
             {
                 "Id", "Name", "Description", "Start", "End", "Owner", "Booked", "Status", "RecurrenceType", "Topologies", "ActualEndTime",
                 "CreateDate", "ModificationDate", "ProvisioningStatus", "DomainName", "ReservationsLiveStatus", "ReservationsLiveStatusDescription"
             };
-            return headerColumns;
         }
 
         private static string[] GetBasicReservationLiveStatusInfoColumns()
         {
-            var headerColumns = new[] { "Id", "LiveStatusName", "LiveStatusDescription" };
-            return headerColumns;
+            return new[] { "Id", "LiveStatusName", "LiveStatusDescription" };
         }
 
         private static string[] GetBasicRouteColumns()
         {
-            var headerColumns = new[]
+            return new[]
             {
                 "Source", "Target", "RouteType", "Alias", "Shared"
             };
-            return headerColumns;
         }
         private static string[] GetVisualConnectorsColumns()
         {
-            var headerColumns = new[]
+            return new[]
             {
                 "Source", "Target", "Direction", "Alias", "State"
             };
-            return headerColumns;
         }
         private static string[] GetVisualConnectorAttributesColumns()
         {
-            var headerColumns = new[]
+            return new[]
             {
                 "Name", "Value"
             };
-            return headerColumns;
         }
         private static string[] GetServicesColumns()
         {
-            var headerColumns = new[]
+            return new[]
             {
                 "Index", "Name", "Description"
             };
-            return headerColumns;
         }
         private static string[] GetServiceAttributesColumns()
         {
-            var headerColumns = new[]
+            return new[]
             {
                 "Index","Name", "Type", "IsRequired", "DefaultValue", "PossibleValues"
             };
-            return headerColumns;
         }
         private static string[] GetServiceInstanceColumns()
         {
-            var headerColumns = new[]
+            return new[]
             {
                 "ServiceName", "Alias"
             };
-            return headerColumns;
         }
         private static string[] GetServiceInstanceAttributesColumns()
         {
-            var headerColumns = new[]
+            return new[]
             {
                 "Name", "Value"
             };
-            return headerColumns;
         }
         
         private static string[] GetBasicSegmentColumns()
         {
-            var headerColumns = new[]
+            return new[]
             {
                 "Source", "Target"
             };
-            return headerColumns;
         }
 
         private static void CopyToMatrix(string[] values, string[,] matrix, int rowIndex)

@@ -1784,9 +1784,7 @@ namespace TestShellAPICore
 		/// </summary>
 		private static Assembly CurrentDomainAssemblyResolve(object sender, ResolveEventArgs args)
 		{
-			Assembly assembly =
-					LoadedAssembly.Find(loaded => loaded.ToString().Contains(args.Name));
-			return assembly;
+			return LoadedAssembly.Find(loaded => loaded.ToString().Contains(args.Name));
 		}
 
 		/// <summary>
@@ -1800,9 +1798,7 @@ namespace TestShellAPICore
 			using (var assemblyBinaryReader =
 				new BinaryReader(resourceStream))
 			{
-				var assemblyBytes =
-					assemblyBinaryReader.ReadBytes((int)resourceStream.Length);
-				return assemblyBytes;
+				return assemblyBinaryReader.ReadBytes((int)resourceStream.Length);
 			}
 		}
 
@@ -1879,9 +1875,8 @@ namespace TestShellAPICore
 		{
 			get
 			{
-				var serviceKey = string.Format("RMLib{0}",
+				return string.Format("RMLib{0}",
 					Thread.CurrentThread.ManagedThreadId.ToString(CultureInfo.InvariantCulture));
-				return serviceKey;
 			}
 		}
 
